@@ -1,0 +1,14 @@
+using MelmeVex.RalveTia;
+using MelmeVex.Models;
+using VelbeNo.Client.Models;
+using Telerik.XamarinForms.Input;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PortraitContent : ContentView
+    {
+    }
+}

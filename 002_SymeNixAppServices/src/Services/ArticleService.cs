@@ -1,0 +1,49 @@
+using SymeNix.AppServices.Models;
+using VelbeNo.Client.Models;
+using VelbeNo.Client.Services;
+using VelbeNo.Client.Services.RequestProviders;
+using System;
+using System.Threading.Tasks;
+
+namespace SymeNix.AppServices.Services
+{
+    public class ArticleService : ServicesBase
+    {
+        public ArticleService()
+        {
+            Controller = "Article";
+        }
+
+        /// <summary>
+        /// Unlike the other loaders, the header is read without a null check, so a null result
+        /// throws inside the task.
+        /// </summary>
+        public Task<ModelPage> OpenArticlePageAsync(string dataProviderLink, bool forceRefresh = false)
+        {
+            return Task.Run<ModelPage>(async () =>
+            {
+                string uri = new RequestBuilder(dataProviderLink).GetUri();
+
+                ServiceResult<ModelPage> result = await serviceProvider.GetWithCacheAsync<ServiceResult<ModelPage>>(uri, forceRefresh);
+                ValidateHeader(result.Header);
+                return result?.Data;
+            });
+        }
+
+        /// <summary>
+        /// Same as OpenArticlePageAsync: a null result throws when the header is read.
+        /// </summary>
+        public Task<ValviviaArticleContent> ArticleDetailsAsync(string dataProviderLink, bool forceRefresh = false)
+        {
+            return Task.Run<ValviviaArticleContent>(async () =>
+            {
+                string uri = new RequestBuilder(dataProviderLink).GetUri();
+
+                ServiceResult<ValviviaArticleContent> result = await serviceProvider.GetWithCacheAsync<ServiceResult<ValviviaArticleContent>>(uri, forceRefresh);
+                ValidateHeader(result.Header);
+                return result?.Data;
+            });
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace VelbeNo.Client.Models
+{
+    /// <summary>
+    /// Carries a single MessageCommand.
+    /// </summary>
+    public class CommandMessage
+    {
+        public MessageCommand Command { get; set; }
+    }
+}

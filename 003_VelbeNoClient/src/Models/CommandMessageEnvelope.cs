@@ -1,0 +1,10 @@
+namespace VelbeNo.Client.Models
+{
+    /// <summary>
+    /// Wrapper around one command message.
+    /// </summary>
+    public class CommandMessageEnvelope
+    {
+        public CommandMessage Message { get; set; }
+    }
+}

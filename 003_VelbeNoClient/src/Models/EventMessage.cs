@@ -1,0 +1,10 @@
+namespace VelbeNo.Client.Models
+{
+    /// <summary>
+    /// Carries a single MessageEvent.
+    /// </summary>
+    public class EventMessage
+    {
+        public MessageEvent Event { get; set; }
+    }
+}

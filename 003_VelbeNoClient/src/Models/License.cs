@@ -1,0 +1,14 @@
+namespace VelbeNo.Client.Models
+{
+    /// <summary>
+    /// Package name, license name, link and full text for one license entry.
+    /// </summary>
+    public class License
+    {
+
+        public string PackageName { get; set; }
+        public string LicenseName { get; set; }
+        public string LicenseUrl { get; set; }
+        public string LicenseText { get; set; }
+    }
+}
