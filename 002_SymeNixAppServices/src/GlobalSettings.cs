@@ -84,15 +84,15 @@ namespace SymeNix.AppServices
             {
                 case Device.iOS:
                     if (Device.Idiom != TargetIdiom.Tablet)
-                        ClientType = ClientType.Iphone;
+                        ClientType = ClientType.AppleIPhone;
                     else
-                        ClientType = ClientType.Ipad;
+                        ClientType = ClientType.AppleIPad;
                     break;
                 case Device.Android:
                     if (Device.Idiom != TargetIdiom.Tablet)
-                        ClientType = ClientType.Android;
+                        ClientType = ClientType.AndroidPhone;
                     else
-                        ClientType = ClientType.Tablet;
+                        ClientType = ClientType.AndroidTablet;
                     break;
                 default:
                     throw new Exception("Unknow Device or Form Factor");
@@ -120,7 +120,7 @@ namespace SymeNix.AppServices
             CommandConverter.Register("OpenPageCommand", typeof(OpenPageCommand));
             CommandConverter.Register("LoadDataCommand", typeof(LoadDataCommand));
             CommandConverter.Register("GoHomeCommand", typeof(GoHomeCommand));
-            CommandConverter.Register("ChangeLanguageCommand", typeof(ChangeLanguageCommand));
+            CommandConverter.Register("ChangeLanguageCommand", typeof(SymeNix.AppServices.Models.Commands.ChangeLanguageCommand));
         }
 
         /// <summary>

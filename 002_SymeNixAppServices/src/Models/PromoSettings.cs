@@ -1,5 +1,4 @@
 using VelbeNo.Client.Models;
-using VelbeNo.Client.Shared.Utilities;
 
 namespace SymeNix.AppServices.Models
 {

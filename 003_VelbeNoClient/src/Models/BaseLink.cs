@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using VelbeNo.Client.Shared.Data.Types;
-using Shared.Data;
 
 namespace VelbeNo.Client.Models
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using VelbeNo.Client.Services.Settings;
-using Shared.Data.Services;
 
 namespace VelbeNo.Client.Models
 {

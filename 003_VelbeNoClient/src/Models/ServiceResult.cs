@@ -1,12 +1,7 @@
 using System.Runtime.Serialization;
-using Shared.Data;
-using VelbeNo.Error;
 using Newtonsoft.Json;
 using VelbeNo.Client.Models.Interfaces;
 using VelbeNo.Client.Converters;
-using VelbeNo.Common.Types.Errors;
-using VelbeNo.Client.Shared.Data.Models;
-using Shared.Data.Models;
 
 namespace VelbeNo.Client.Models
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using VelbeNo.Client.Models.Interfaces;
-using Shared.Data;
 
 namespace VelbeNo.Client.Models
 {

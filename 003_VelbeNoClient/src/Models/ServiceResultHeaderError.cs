@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using VelbeNo.Client.Models.Interfaces;
-using Shared.Data;
-using VelbeNo.Common.Types.Errors;
 using Newtonsoft.Json;
 
 namespace VelbeNo.Client.Models

@@ -11,12 +11,12 @@ namespace VelbeNo.Client.Services
         protected ServiceProvider serviceProvider = new ServiceProvider();
 
         /// <summary>
-        /// OK and NoData both count as success; any other code throws a ServiceException that
+        /// NoError and NoData both count as success; any other code throws a ServiceException that
         /// carries the server's code and messages. Both header and header.Error must be non-null.
         /// </summary>
         public void ValidateHeader(ServiceResultHeader header)
         {
-            if (header.Error.Code == ErrorCode.OK || header.Error.Code == ErrorCode.NoData)
+            if (header.Error.Code == ErrorCode.NoError || header.Error.Code == ErrorCode.NoData)
                 return;
 
             throw new ServiceException

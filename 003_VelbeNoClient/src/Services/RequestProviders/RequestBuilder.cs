@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Web;
-using VelbeNo.Client.Helpers.Extensions;
 using VelbeNo.Client.Services.Settings;
 
 namespace VelbeNo.Client.Services.RequestProviders

@@ -13,6 +13,8 @@ namespace VelbeNo.Client.Shared.Data.Types
         PreviewVideo = 5,
         MpegDashStreaming = 6,
         LiveTransportStream = 7,
-        LiveHLS = 8
+        LiveHLS = 8,
+        VideoLivestreaming = 9,
+        VideoDashLivestreaming = 10
     }
 }

@@ -1,0 +1,9 @@
+namespace VelbeNo.Client.Models.Interfaces
+{
+    /// <summary>
+    /// The data of one zone.
+    /// </summary>
+    public interface IZoneData
+    {
+    }
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading.Tasks;
+using MonkeyCache.FileStore;
+using Newtonsoft.Json;
+using VelbeNo.Client.Exceptions;
+using VelbeNo.Client.Services.Settings;
+using Xamarin.Essentials;
+
+namespace VelbeNo.Client.Services.RequestProviders
+{
+    /// <summary>
+    /// HTTP access to the content server. Responses are JSON and are read with the default
+    /// serializer settings; GetWithCacheAsync keeps the response text in the Barrel, keyed by the
+    /// full URI, for SettingsServiceBase.ServicesCache.
+    /// </summary>
+    public class RequestProvider : IRequestProvider
+    {
+        private static readonly HttpClient httpClient = new HttpClient();
+
+        public async Task<TResult> GetWithCacheAsync<TResult>(string uri, bool forceRefresh = false)
+        {
+            string json;
+            if (Connectivity.NetworkAccess != NetworkAccess.Internet)
+            {
+                json = Barrel.Current.Get<string>(uri);
+            }
+            else if (!forceRefresh && Barrel.Current.Exists(uri) && !Barrel.Current.IsExpired(uri))
+            {
+                json = Barrel.Current.Get<string>(uri);
+            }
+            else
+            {
+                json = await SendAsync(new HttpRequestMessage(HttpMethod.Get, uri), "").ConfigureAwait(false);
+                Barrel.Current.Add(uri, json, SettingsServiceBase.InternalInstance.ServicesCache);
+            }
+            return json == null ? default(TResult) : JsonConvert.DeserializeObject<TResult>(json);
+        }
+
+        public async Task<TResult> GetAsync<TResult>(string uri, string token = "")
+        {
+            var json = await SendAsync(new HttpRequestMessage(HttpMethod.Get, uri), token).ConfigureAwait(false);
+            return JsonConvert.DeserializeObject<TResult>(json);
+        }
+
+        public async Task<TResult> PostAsync<TResult>(string uri, object data, string token = "", string header = "")
+        {
+            var request = new HttpRequestMessage(HttpMethod.Post, uri)
+            {
+                Content = new StringContent(JsonConvert.SerializeObject(data), Encoding.UTF8, "application/json")
+            };
+            var json = await SendAsync(request, token).ConfigureAwait(false);
+            return JsonConvert.DeserializeObject<TResult>(json);
+        }
+
+        public async Task<TResult> PostAsync<TResult>(string uri, string data, string clientId, string clientSecret)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Post, uri)
+            {
+                Content = new StringContent(data, Encoding.UTF8, "application/x-www-form-urlencoded")
+            };
+            request.Headers.Authorization = new AuthenticationHeaderValue("Basic",
+                Convert.ToBase64String(Encoding.UTF8.GetBytes(clientId + ":" + clientSecret)));
+            var json = await SendAsync(request, "").ConfigureAwait(false);
+            return JsonConvert.DeserializeObject<TResult>(json);
+        }
+
+        public async Task<TResult> PutAsync<TResult>(string uri, TResult data, string token = "", string header = "")
+        {
+            var request = new HttpRequestMessage(HttpMethod.Put, uri)
+            {
+                Content = new StringContent(JsonConvert.SerializeObject(data), Encoding.UTF8, "application/json")
+            };
+            var json = await SendAsync(request, token).ConfigureAwait(false);
+            return JsonConvert.DeserializeObject<TResult>(json);
+        }
+
+        public async Task DeleteAsync(string uri, string token = "")
+        {
+            await SendAsync(new HttpRequestMessage(HttpMethod.Delete, uri), token).ConfigureAwait(false);
+        }
+
+        private static async Task<string> SendAsync(HttpRequestMessage request, string token)
+        {
+            if (!string.IsNullOrEmpty(token))
+                request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            using (var response = await httpClient.SendAsync(request).ConfigureAwait(false))
+            {
+                var content = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                if (response.StatusCode == HttpStatusCode.Unauthorized || response.StatusCode == HttpStatusCode.Forbidden)
+                    throw new ServiceAuthenticationException(content);
+                if (!response.IsSuccessStatusCode)
+                    throw new HttpRequestExceptionEx(response.StatusCode, content);
+                return content;
+            }
+        }
+    }
+}
