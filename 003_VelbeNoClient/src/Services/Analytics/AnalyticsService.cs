@@ -2,6 +2,7 @@ using VelbeNo.Client.Models;
 using VelbeNo.Client.Services.Analytics;
 using VelbeNo.Client.Services.RequestProviders;
 using System;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 
 namespace VelbeNo.Client.Services.Analytics
@@ -9,10 +10,11 @@ namespace VelbeNo.Client.Services.Analytics
     public class AnalyticsService : ServicesBase
     {
         /// <summary>
-        /// Fire-and-forget: because it is async void, callers cannot await it or catch its
-        /// exceptions.
+        /// Fire-and-forget: callers don't await it; a failure after the request started ends in
+        /// the returned task, where TaskScheduler.UnobservedTaskException reports it, instead of
+        /// ending the process on a thread without a synchronization context.
         /// </summary>
-        public async void WriteAnalytics(string eventName, string title = null, string id = null, string channelId = null,int? playtime = null, int? length = null , string optStr1 = null, string optStr2= null)
+        public async Task WriteAnalytics(string eventName, string title = null, string id = null, string channelId = null,int? playtime = null, int? length = null , string optStr1 = null, string optStr2= null)
         {
             // Events raised while offline are dropped, not queued.
             if(Connectivity.NetworkAccess != NetworkAccess.Internet)
