@@ -7,7 +7,6 @@ using MelmeVex.Services;
 using MelmeVex.ViewModels;
 using VelbeNo.Client.Managers;
 using VelbeNo.Client.Models;
-using VelbeNo.Client.Services.Content;
 using Ninject;
 using MelmeVex.Modules;
 using Ninject.Modules;
@@ -22,11 +21,11 @@ using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using MediaManager;
-using VelbeNo.Client.Services.Cache;
 using VelbeNo.Client.Services.Settings;
-using VelbeNo.Client.Services.General;
 using MelmeVex.Views.ContentPages.VideoPage;
 using MelmeVex.Views.ContentPages.LivePage;
+using Newtonsoft.Json.Linq;
+using SymeNix.AppServices.Models;
 
 namespace MelmeVex
 {
@@ -162,10 +161,21 @@ namespace MelmeVex
         }
         private async void AppStartService()
         {
-            // Any exception thrown here is lost, because this method is async void and is started
-            // through Task.Run without being awaited. The result assigned to appStartContent is
-            // never read afterwards.
-            var appStartContent = await ContentService.Instance.GetAppStartContent();
+            // This method is async void and started through Task.Run without being awaited, so a
+            // failure is reported here rather than rethrown on the thread pool, which would end the
+            // app. Without start settings no live event is checked.
+            try
+            {
+                var appStartContent = await new SymeNix.AppServices.Services.AppStartService().AppStartAsync();
+                // The remote settings arrive untyped. LiveEventManager polls the live event with
+                // them, and the home page reads them for its countdown once they are set.
+                LiveEventManager.Instance.AppStartSettings = (appStartContent?.RemoteSettings as JToken)?.ToObject<AppStartSettings>();
+                LiveEventManager.Instance.GetLiveEvent();
+            }
+            catch (Exception e)
+            {
+                Crashes.TrackError(e);
+            }
             var startedByPushnotification = Preferences.Get("OpenVideoAfterAppStart", false);
             if (startedByPushnotification)
             {

@@ -11,7 +11,7 @@ using MelmeVex.Views.ContentPages.SearchPage;
 using MelmeVex.Views.ContentPages.OpenSourceLicensePage;
 using MelmeVex.Views.ContentPages.LivePage;
 using Ninject.Modules;
-using VelbeNo.Client.Interfaces;
+using MelmeVex.Services;
 
 namespace MelmeVex.Modules
 {

@@ -1,11 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading.Tasks;
+using Ninject;
 using SymeNix.AppServices;
 using SymeNix.AppServices.Models;
 using SymeNix.AppServices.Models.Commands;
 using VelbeNo.Client.Models;
 using VelbeNo.Client.Models.Commands;
 using VelbeNo.Client.Services.Navigation;
-using VelbeNo.Client.Views.SideMenu;
+using VelbeNo.Client.ViewModels;
 using Xamarin.Forms;
 
 namespace MelmeVex.Services
@@ -124,7 +129,7 @@ namespace MelmeVex.Services
                 }
                 else if (item.Command.Name == "ChangeLanguage")
                 {
-                    var command = item.Command as ChangeLanguageCommand;
+                    var command = item.Command as SymeNix.AppServices.Models.Commands.ChangeLanguageCommand;
                     // The country code is set before the home page is rebuilt, so the new page
                     // sees the new code.
                     GlobalSettings.Instance.CountryCode = command.Code;
@@ -163,6 +168,138 @@ namespace MelmeVex.Services
             }
         }
 
+    }
+
+    /// <summary>
+    /// View-model-first navigation on the app's NavigationPage: each view model type is mapped to a
+    /// page type, the view model comes from the kernel and becomes the page's BindingContext.
+    /// </summary>
+    public class NavigationService : INavigationService
+    {
+        readonly Dictionary<Type, Type> viewMappings = new Dictionary<Type, Type>();
+
+        public INavigation Navigation { get; set; }
+        public IKernel Kernel { get; set; }
+
+        /// <summary>
+        /// The root page can't be removed, so going back needs a second page on the stack.
+        /// </summary>
+        public bool CanGoBack => Navigation != null && Navigation.NavigationStack.Count > 1;
+
+        public event PropertyChangedEventHandler CanGoBackChanged;
+
+        public void RegisterViewMapping(Type viewModelType, Type pageType)
+        {
+            viewMappings[viewModelType] = pageType;
+        }
+
+        public Task NavigateTo<TVM>() where TVM : ViewModelBase
+        {
+            return NavigateTo(typeof(TVM), viewModel => viewModel.Init());
+        }
+
+        public Task NavigateTo<TVM, TParameter>(TParameter parameter) where TVM : ViewModelBase
+        {
+            return NavigateTo(typeof(TVM), viewModel => Init(viewModel, parameter));
+        }
+
+        /// <summary>
+        /// Push notifications may arrive off the UI thread; pages are only pushed on it.
+        /// </summary>
+        Task NavigateTo(Type viewModelType, Action<ViewModelBase> init)
+        {
+            if (Device.IsInvokeRequired)
+                return Device.InvokeOnMainThreadAsync(() => PushAsync(viewModelType, init));
+
+            return PushAsync(viewModelType, init);
+        }
+
+        /// <summary>
+        /// The view model is set on the page before the push, or the page would inherit the home
+        /// view model from the NavigationPage; Init runs once the page is on the stack.
+        /// </summary>
+        async Task PushAsync(Type viewModelType, Action<ViewModelBase> init)
+        {
+            var viewModel = (ViewModelBase)Kernel.Get(viewModelType);
+            var page = (Page)Activator.CreateInstance(viewMappings[viewModelType]);
+            page.BindingContext = viewModel;
+
+            await Navigation.PushAsync(page);
+            RaiseCanGoBackChanged();
+
+            init(viewModel);
+        }
+
+        /// <summary>
+        /// A ViewModelBase&lt;TParameter&gt; gets the parameter directly. Another view model gets it
+        /// through the Init whose parameter type accepts the value (a ModelMenuItem that is a
+        /// CustomVideoMenuItem); without one, the parameterless Init runs.
+        /// </summary>
+        static void Init<TParameter>(ViewModelBase viewModel, TParameter parameter)
+        {
+            if (viewModel is ViewModelBase<TParameter> typedViewModel)
+            {
+                typedViewModel.Init(parameter);
+                return;
+            }
+
+            var init = viewModel.GetType().GetMethods().FirstOrDefault(m => m.Name == nameof(ViewModelBase.Init)
+                && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(parameter));
+            if (init != null)
+                init.Invoke(viewModel, new object[] { parameter });
+            else
+                viewModel.Init();
+        }
+
+        public async Task GoBack()
+        {
+            await Navigation.PopAsync();
+            RaiseCanGoBackChanged();
+        }
+
+        /// <summary>
+        /// The page on top, or null while only the root page is on the stack: callers remove the
+        /// page they get here after pushing the next one, and the root can't be removed.
+        /// </summary>
+        public Page GetLastView()
+        {
+            return CanGoBack ? Navigation.NavigationStack.Last() : null;
+        }
+
+        /// <summary>
+        /// Removes the page on top; the root page stays.
+        /// </summary>
+        public void RemoveLastView()
+        {
+            if (!CanGoBack)
+                return;
+
+            Navigation.RemovePage(Navigation.NavigationStack.Last());
+            RaiseCanGoBackChanged();
+        }
+
+        /// <summary>
+        /// Removes the pages between the root page and the page on top.
+        /// </summary>
+        public void ClearBackStack()
+        {
+            var stack = Navigation.NavigationStack;
+            foreach (var page in stack.Skip(1).Take(stack.Count - 2).ToList())
+            {
+                Navigation.RemovePage(page);
+            }
+            RaiseCanGoBackChanged();
+        }
+
+        public void NavigateToUri(Uri uri)
+        {
+            Device.OpenUri(uri);
+        }
+
+        void RaiseCanGoBackChanged()
+        {
+            CanGoBackChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CanGoBack)));
+        }
     }
 
 

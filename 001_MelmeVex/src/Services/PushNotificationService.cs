@@ -1,7 +1,6 @@
 using System;
 using VelbeNo.Client.Services.Navigation;
 using VelbeNo.Client.Models.Commands;
-using VelbeNo.Client.Interfaces;
 using VelbeNo.Client.Models;
 using SymeNix.AppServices.Models;
 using VelbeNo.Client.Models.Interfaces;

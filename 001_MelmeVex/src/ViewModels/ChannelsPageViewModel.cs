@@ -11,6 +11,9 @@ using VelbeNo.Client.Models.Interfaces;
 using System.Collections.ObjectModel;
 using Microsoft.AppCenter.Crashes;
 using MelmeVex.Resources;
+using MelmeVex.Interfaces;
+using System.Linq;
+using VelbeNo.Client.Models.Commands;
 
 namespace MelmeVex.ViewModels
 {
@@ -51,13 +54,61 @@ namespace MelmeVex.ViewModels
         #region Event Handlers
         public override void Init(CustomVideoMenuItem item)
         {
-            // A null item leaves the view model empty and does not load.
+            // Taps work again on every Init, also the Init(null) of the page appearing again after
+            // a video; a null item keeps the loaded channels and does not load.
+            IsNotBlockingUI  = true;
             if (item == null) return;
 
             this.item        = item;
-            IsNotBlockingUI  = true;
 
             LoadEntries();
+        }
+
+        /// <summary>
+        /// Loads the page of the item's link (bypassing the cache on a refresh) and makes one
+        /// channel row per entry of its first menu. IsBusy is cleared by ChannelList_LoadData once
+        /// a row has loaded, or here when there is no row.
+        /// </summary>
+        async void LoadEntries()
+        {
+            IsBusy = true;
+            try
+            {
+                var data = item.Command as OpenPageCommand;
+
+                if (data.DataProviderLink != null)
+                {
+                    var providerLink = data.DataProviderLink.Url.TrimStart('/');
+
+                    Page = await PageService.OpenPageByDataProviderAsync(providerLink, ForceRefresh);
+                    PageMenu = Page.MenuCast<ModelMenu>().FirstOrDefault();
+                }
+
+                // The row link stays untrimmed, because LoadChannelAsync drops the first character
+                // itself.
+                var channels = new ObservableCollection<ChannelListItem>();
+                foreach (var menuItem in PageMenu.MenuItemsCast<ModelMenuItem>())
+                {
+                    channels.Add(new ChannelListItem
+                    {
+                        Title = menuItem.Title,
+                        DataProviderLink = (menuItem.Command as LoadDataCommand)?.DataProviderLink?.Url
+                    });
+                }
+                Channels = channels;
+
+                if (channels.Count == 0)
+                    IsBusy = false;
+            }
+            catch (Exception e)
+            {
+                Crashes.TrackError(e);
+                // DisplayAlert returns true for the close-app button and false for retry.
+                if (await Application.Current.MainPage.DisplayAlert(AppResources.ErrorTitle, AppResources.ErrorMessage, AppResources.ErrorCloseApp, AppResources.ErrorRetry))
+                    DependencyService.Get<IScreenManager>().CloseApp();
+                else
+                    LoadEntries();
+            }
         }
 
         /// <summary>

@@ -9,7 +9,6 @@ using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using System;
 using VelbeNo.Client.Models.Commands;
-using VelbeNo.Client.Services.Menu;
 using Microsoft.AppCenter.Crashes;
 using MelmeVex.Resources;
 using MelmeVex.Interfaces;
@@ -51,9 +50,10 @@ namespace MelmeVex.ViewModels
         #region Event Handlers
         public override void Init(CustomVideoMenuItem item)
         {
-            // Stored before the null check, so a null item also clears the previous one.
-            this.item = item;
+            // The page calls Init() on every appearing, which arrives here as null; the item it was
+            // opened with is kept for a retry.
             if (item == null) return;
+            this.item = item;
 
             LoadEntries();
 

@@ -42,8 +42,9 @@ namespace MelmeVex.ViewModels
         #region Event Handlers
         public override void Init(CustomVideoMenuItem item)
         {
-            this.item = item;
-            // A null item skips loading but still clears the previous item.
+            // A null item (the page appearing) skips loading and keeps the previous item for a
+            // retry.
+            this.item = item ?? this.item;
             if (item != null) {
                 LoadEntries();      
             }

@@ -118,7 +118,7 @@ namespace MelmeVex.ViewModels
             // Watched time is the current player position in whole seconds, truncated, so 95.8 s
             // becomes 95.
             int durationWatched = (int)CrossMediaManager.Current.Position.TotalSeconds;
-            AnalyticsManager.Instance.LiveStreamClose(LiveEvent.Title, LiveEvent.VideoKind, LiveEvent.DurationInSeconds, durationWatched);
+            AnalyticsManager.Instance.LiveStreamClose(LiveEvent.Title, LiveEvent.VideoId, LiveEvent.DurationInSeconds, durationWatched);
         }
 
         #endregion

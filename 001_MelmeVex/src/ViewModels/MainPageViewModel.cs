@@ -1,4 +1,3 @@
-using MelmeVex.Helpers;
 using VelbeNo.Client.ViewModels;
 using VelbeNo.Client.Models;
 using VelbeNo.Client.Models.Interfaces;
@@ -42,6 +41,7 @@ namespace MelmeVex.ViewModels
         bool _ShowCountdown;
         bool forceRefresh;
         bool menuIsVisible;
+        bool liveEventCheckStarted;
 
         public MainPageViewModel(INavigationService navService) : base(navService)
         {
@@ -105,6 +105,59 @@ namespace MelmeVex.ViewModels
             }
 
             RefreshContent();
+        }
+        /// <summary>
+        /// Builds the hero slides and the channel rows from the home menu. Both collections are
+        /// replaced, because HeroStageList reacts only to a new collection. Runs after every load,
+        /// also a failed one, so HomeMenu may be null.
+        /// </summary>
+        void RefreshContent()
+        {
+            var heroStageItems = new ObservableCollection<ModelMenuItem>();
+            var homeChannelList = new ObservableCollection<ChannelListItem>();
+            foreach (var menuItem in HomeMenu?.MenuItemsCast<ModelMenuItem>() ?? Enumerable.Empty<ModelMenuItem>())
+            {
+                // A row is an entry that loads data. Its URL stays untrimmed, because
+                // LoadChannelAsync drops the first character itself.
+                if (menuItem.Command is VelbeNo.Client.Models.Commands.LoadDataCommand loadData)
+                {
+                    homeChannelList.Add(new ChannelListItem { Title = menuItem.Title, DataProviderLink = loadData.DataProviderLink?.Url });
+                }
+                else if (menuItem.MenuItems != null)
+                {
+                    foreach (var slide in menuItem.MenuItemsCast<ModelMenuItem>().Where(m => m.View?.Name == "HeroVideoItem" || m.View?.Name == "EventItem"))
+                    {
+                        heroStageItems.Add(slide);
+                    }
+                }
+            }
+            HeroStageItems = heroStageItems;
+            HomeChannelList = homeChannelList;
+
+            IsRefreshing = false;
+            // Each row ends the busy state when its data arrives; without rows it ends here.
+            if (homeChannelList.Count == 0)
+            {
+                IsBusy = false;
+            }
+
+            // App loads the start settings in the background, so they may arrive after this page
+            // and are read again on every check. The check runs on the UI thread every second: it
+            // starts the countdown, hands a live event's command to its slide and reloads the hero
+            // stage once the event is over.
+            if (!liveEventCheckStarted)
+            {
+                liveEventCheckStarted = true;
+                Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                {
+                    appStartSetting = LiveEventManager.Instance.AppStartSettings;
+                    if (appStartSetting != null)
+                    {
+                        CheckLiveEvent();
+                    }
+                    return true;
+                });
+            }
         }
         void GetLiveEvent()
         {

@@ -35,6 +35,25 @@ namespace MelmeVex.ViewModels
         }
 
         /// <summary>
+        /// Defines the backing field <see cref="Page"/>.
+        /// </summary>
+        private ModelPage page;
+
+        /// <summary>
+        /// Gets or sets the page; the licence list is no server page, so it only carries the title
+        /// for the page header.
+        /// </summary>
+        public ModelPage Page
+        {
+            get { return page; }
+            set
+            {
+                page = value;
+                OnPropertyChanged(nameof(Page));
+            }
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="OpenSourceLicensePageViewModel"/> class.
         /// </summary>
         /// <param name="navService">The navService<see cref="INavigationService"/>.</param>
@@ -47,6 +66,7 @@ namespace MelmeVex.ViewModels
         /// </summary>
         public override void Init()
         {
+            Page = new ModelPage { Title = Resources.AppResources.OpenSourceLicense };
             // LoadEntries is async void, so Init does not wait for it to finish and any error is
             // handled inside it.
             LoadEntries();

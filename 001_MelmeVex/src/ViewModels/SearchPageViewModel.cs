@@ -144,13 +144,13 @@ namespace MelmeVex.ViewModels
         /// <param name="item">The item<see cref="CustomVideoMenuItem"/>.</param>
         public override void Init(CustomVideoMenuItem item)
         {
-            this.item = item;
             // The flag is reset before the null check, so taps work again on return even when no
             // item is passed.
             IsNotBlockingUI = true;
 
             if (item == null)
                 return;
+            this.item = item;
 
             // LoadEntries is async void. A search started before Page is loaded reads Page while
             // it is still unset.
@@ -256,9 +256,9 @@ namespace MelmeVex.ViewModels
             // A parameter that is not a string becomes null here.
             string search = p as string;
 
-            // Zero-length text is not searched, so clearing the search box keeps the current
-            // results.
-            if (search.Length != 0)
+            // Empty text (null from an empty entry) is not searched, so clearing the search box
+            // keeps the current results.
+            if (!string.IsNullOrEmpty(search))
                 SearchEntries(search);
         }
 

@@ -49,6 +49,25 @@ namespace MelmeVex.ViewModels
         }
 
         /// <summary>
+        /// Defines the backing field <see cref="Page"/>.
+        /// </summary>
+        private ModelPage page;
+
+        /// <summary>
+        /// Gets or sets the page; the settings are no server page, so it only carries the title of
+        /// the menu entry for the page header.
+        /// </summary>
+        public ModelPage Page
+        {
+            get { return page; }
+            set
+            {
+                page = value;
+                OnPropertyChanged(nameof(Page));
+            }
+        }
+
+        /// <summary>
         /// Defines the isAnalyticsEnabled.
         /// </summary>
         private bool isAnalyticsEnabled;
@@ -114,6 +133,8 @@ namespace MelmeVex.ViewModels
             // A null item leaves Legals unchanged.
             if (item == null)
                 return;
+
+            Page = new ModelPage { Title = item.Title };
 
             // The item's menu entries are copied into a new collection, so Legals does not share
             // the item's collection.

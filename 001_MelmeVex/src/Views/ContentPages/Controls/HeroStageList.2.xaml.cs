@@ -1,40 +1,18 @@
-using MelmeVex.ViewModels.ContentPages;
 using MelmeVex.Views;
-using MelmeVex.Views.Base;
 using MelmeVex.Views.BaseContent;
-using MelmeVex.Views.ContentPages.Controls.Events;
-using SymeNix.AppServices.Database.Elements;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using SymeNix.AppServices.Models.Api.Elements;
-using SymeNix.AppServices.Models.Api.ViewModels.ContentViewModels;
 using VelbeNo.Client.CustomControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
+using DeviceInfo = MelmeVex.Views.BaseContent.DeviceInfo;
 
 namespace MelmeVex.Views.ContentPages.Controls
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class HeroStageList : StackLayout
 	{
-		/// <summary>
-		/// Null whenever the binding context is anything other than a List&lt;HeroViewModel&gt;,
-		/// including while no context has been set yet.
-		/// </summary>
-		public List<HeroViewModel> ViewModelList => BindingContext as List<HeroViewModel>;
-
-		public HeroStageList ()
-		{
-			InitializeComponent ();
-
-			HeroStageListView.ItemTemplate = new DataTemplate(CreateHeroStageItem);
-			// Runs inside the constructor, before any binding context can have been assigned, so
-			// the value assigned here is usually null.
-			HeroStageListView.ItemsSource = ViewModelList;
-        }
-
 		private object CreateHeroStageItem()
 		{
 			var itemGrid = new Grid

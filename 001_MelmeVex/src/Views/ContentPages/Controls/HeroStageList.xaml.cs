@@ -22,6 +22,7 @@ namespace MelmeVex.Views.ContentPages.Controls
         public HeroStageList()
         {
             InitializeComponent();
+            collectionView.ItemTemplate = new DataTemplate(CreateHeroStageItem);
 
             HeroStageItems = new ObservableCollection<IMenuItem>();
         }
@@ -63,7 +64,7 @@ namespace MelmeVex.Views.ContentPages.Controls
         /// Runs for the Telerik slide view's SlidedToIndex event and copies its selected index into
         /// Position.
         /// </summary>
-        private void GoToNextSlideTelerik(object sender, SlideViewSlidingToIndexEventArgs e)
+        private void GoToNextSlideTelerik(object sender, SlideViewSlidedToIndexEventArgs e)
         {
 
             // This cast returns null for any other sender, and the next line then throws.

@@ -76,6 +76,10 @@ namespace MelmeVex.Views.ContentPages.LivePage
 			// afterwards.
 			try
 			{
+				if (ViewModel?.LiveEvent != null)
+				{
+					ViewModel.LiveStreamClose();
+				}
 				CrossMediaManager.Current.Stop();
 				CrossMediaManager.Current.Queue.Clear();
 				CrossMediaManager.Current.Dispose();
@@ -149,6 +153,7 @@ namespace MelmeVex.Views.ContentPages.LivePage
 				try
 				{
 					await CrossMediaManager.Current.Play(ViewModel.LiveEvent.MediaUrl);
+					ViewModel.LiveStreamShow();
 				}
 				catch(Exception ) {
 			    }

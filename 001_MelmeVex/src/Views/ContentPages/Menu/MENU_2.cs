@@ -1,3 +1,4 @@
+using Xamarin.Forms;
 namespace MelmeVex.Views.ContentPages.Menu {
     
     
@@ -23,7 +24,7 @@ namespace MelmeVex.Views.ContentPages.Menu {
         /// Builds one top menu entry cell; each bound item is expected to expose Title and
         /// IsSelected, which the bindings below resolve against.
         /// </summary>
-        private global::Telerik.XamarinForms.DataControls.ListView.ListViewTemplateCell LoadDataTemplate() {
+        private global::Telerik.XamarinForms.DataControls.ListView.ListViewTemplateCell LoadTopMenuItemTemplate() {
             var itemLayout = new global::Xamarin.Forms.StackLayout {
                 // Right padding of 30 spaces the entries apart horizontally.
                 Padding = new global::Xamarin.Forms.Thickness(0, 0, 30, 0),

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using MelmeVex.Models;
 using MelmeVex.Resources;
-using MelmeVex.ViewModels.ContentPages.Menu;
 using VelbeNo.Client;
 using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Forms;
@@ -14,6 +12,8 @@ namespace MelmeVex.Views.ContentPages.Menu
     {
         private sealed partial class h
         {
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 ListViewTemplateCell _listViewTemplateCell = new ListViewTemplateCell();
@@ -135,10 +135,8 @@ namespace MelmeVex.Views.ContentPages.Menu
                 foreach (object parent in parentValues)
                 {
                     // Providers are searched in parentValues order, so the first one holding the
-                    // key wins. The IsResourcesCreated check skips providers whose dictionary was
-                    // never built, so the search does not create an empty one. A value under the
-                    // key that is not a Style makes the cast throw.
-                    if (parent is IResourcesProvider provider && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out object value))
+                    // key wins. A value under the key that is not a Style makes the cast throw.
+                    if (parent is VisualElement provider && provider.Resources.TryGetValue(key, out object value))
                     {
                         return (Style)value;
                     }

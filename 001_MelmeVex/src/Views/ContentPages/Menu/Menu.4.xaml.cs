@@ -1,15 +1,12 @@
-using MelmeVex.CustomControls;
-using MelmeVex.CustomControls.NavigationControls;
 using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MelmeVex.Views.ContentPages.Menu
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Menu : Grid
     {
-        private DataTemplate CreateSideMenuItemTemplate()
+        private DataTemplate CreateLanguageMenuItemTemplate()
         {
             // The factory runs once per realized cell, so each row gets its own label, underline
             // and triggers.

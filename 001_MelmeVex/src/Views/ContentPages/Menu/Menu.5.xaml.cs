@@ -9,7 +9,7 @@ namespace MelmeVex.Views.ContentPages.Menu
 {
 	public partial class Menu : Grid
 	{
-		private DataTemplate CreateSideMenuItemTemplate()
+		private DataTemplate CreateSettingsMenuItemTemplate()
 		{
 			// The factory runs once per realized cell, so each row gets its own view tree.
 			return new DataTemplate(() =>

@@ -1,6 +1,4 @@
 using System;
-using MelmeVex.Models;
-using MelmeVex.Services.Navigation;
 using Ninject;
 using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Forms;
@@ -8,14 +6,13 @@ using Xamarin.Forms.Xaml;
 
 namespace MelmeVex.Views.ContentPages.Menu
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Menu : Grid
     {
         /// <summary>
         /// Builds the cell template for the side menu list: a 56x56 icon column and a title column,
         /// with opacity and an underline driven by each item's IsSelected.
         /// </summary>
-        private DataTemplate CreateSideMenuItemTemplate()
+        private DataTemplate CreateTabletSideMenuItemTemplate()
         {
             return new DataTemplate(() =>
             {
@@ -34,7 +31,7 @@ namespace MelmeVex.Views.ContentPages.Menu
                 Grid.SetColumn(iconSideMenu, 0);
                 iconSideMenu.SetBinding(Image.SourceProperty, "ThumbnailUrl");
                 iconSideMenu.Aspect = Aspect.AspectFit;
-                iconSideMenu.Style = FindStyle("sideMenuIconStyle");
+                iconSideMenu.Style = FindTabletStyle("sideMenuIconStyle");
                 iconSideMenu.HeightRequest = 56;
                 iconSideMenu.WidthRequest = 56;
                 // Paired triggers on IsSelected: false dims to 0.8, true restores 1, so a
@@ -58,7 +55,7 @@ namespace MelmeVex.Views.ContentPages.Menu
                 // not the grid.
                 Grid.SetColumn(labelSideMenu, 1);
                 labelSideMenu.SetBinding(Label.TextProperty, "Title");
-                labelSideMenu.Style = FindStyle("sideMenuLabelStyle");
+                labelSideMenu.Style = FindTabletStyle("sideMenuLabelStyle");
                 labelSideMenu.Triggers.Add(CreateOpacityTrigger(typeof(Label), false, 0.8));
                 labelSideMenu.Triggers.Add(CreateOpacityTrigger(typeof(Label), true, 1d));
                 stack.Children.Add(labelSideMenu);
@@ -96,7 +93,7 @@ namespace MelmeVex.Views.ContentPages.Menu
         /// Page resources take precedence over application resources; a missing key or a non-Style
         /// value yields null, which leaves the element unstyled.
         /// </summary>
-        private Style FindStyle(string key)
+        private Style FindTabletStyle(string key)
         {
             if (Resources != null && Resources.TryGetValue(key, out var value))
             {

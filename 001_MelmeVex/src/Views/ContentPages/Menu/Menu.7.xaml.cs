@@ -7,7 +7,7 @@ namespace MelmeVex.Views.ContentPages.Menu
 {
     public partial class Menu : Grid
     {
-        private object LoadDataTemplate()
+        private object LoadTabletLanguageMenuItemTemplate()
         {
             var cell = new ListViewTemplateCell();
             // Each cell gets its own name scope, so every row can register "_labelSideMenu"
@@ -22,7 +22,7 @@ namespace MelmeVex.Views.ContentPages.Menu
             };
 
             var label = new Label();
-            nameScope.RegisterName("_labelSideMenu", label);
+            ((INameScope)nameScope).RegisterName("_labelSideMenu", label);
             if (label.StyleId == null)
             {
                 label.StyleId = "_labelSideMenu";

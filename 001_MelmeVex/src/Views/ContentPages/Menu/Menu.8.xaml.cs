@@ -1,4 +1,3 @@
-using MelmeVex.ViewModels.ContentPageModels.Menu;
 using Microsoft.AppCenter.Analytics;
 using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Forms;
@@ -6,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MelmeVex.Views.ContentPages.Menu
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Menu : Grid
     {
 

@@ -1,7 +1,6 @@
 using VelbeNo.Client.CustomControls;
 using MediaManager;
 using MediaManager.Video;
-using SharedLibrary.SymeNix.BLL.Models;
 using System;
 using Telerik.XamarinForms.DataControls;
 using Xamarin.Forms;
@@ -12,10 +11,27 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PortraitContent : ContentView
     {
-        public PortraitContent()
-        {
-            InitializeComponent();
-        }
+        private PortraitContent portraitPage;
+        private Grid parentContainer;
+        private Grid contentContainer;
+        private ScrollView scrollView;
+        private MelmeVex.VideoPlayer.VideoView videoView;
+        private Grid PlayerButtons;
+        private ImageButton OpenFullScreenBtn;
+        private ImageButton BackVideoButton;
+        private ImageButton PauseVideoButton;
+        private ImageButton PlayVideoButton;
+        private ImageButton ForwardVideoButton;
+        private ImageButton AddFavorites;
+        private ImageButton RemoveFavorites;
+        private StackLayout PlayerProgressPhone;
+        private Grid PlayerProgressTablet;
+        private Grid details;
+        private Label subtitle;
+        private Label title;
+        private Label videoDescription;
+        private CollectionView recommendationsIOS;
+        private MelmeVex.Views.ContentPages.Menu.Menu menu;
 
         /// <summary>
         /// Builds the whole view tree in code; bindings resolve only once a BindingContext exposing
@@ -425,7 +441,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
             };
             recommendationsIOS.BindingContextChanged += recommendationsIOS_BindingContextChanged;
             recommendationsIOS.ItemsLayout = new GridItemsLayout(ItemsLayoutOrientation.Horizontal) { HorizontalItemSpacing = 10 };
-            var iosItemTemplate = new RecommendationItemTemplateIOS { root = this };
+            var iosItemTemplate = new aa();
             recommendationsIOS.ItemTemplate = new DataTemplate(iosItemTemplate.LoadDataTemplate);
 
             var recommendationsAndroid = new RadListView();
@@ -435,8 +451,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
             recommendationsAndroid.SetValue(RadListView.LoadOnDemandModeProperty, Telerik.XamarinForms.Common.LoadOnDemandMode.Automatic);
             recommendationsAndroid.SelectionChanged += OpenVideoItem;
             recommendationsAndroid.SetValue(RadListView.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Never);
-            var androidItemTemplate = new RecommendationItemTemplateAndroid { root = this };
-            recommendationsAndroid.SetValue(RadListView.ItemTemplateProperty, new DataTemplate(androidItemTemplate.LoadDataTemplate));
+            recommendationsAndroid.SetValue(RadListView.ItemTemplateProperty, new DataTemplate(LoadDataTemplate));
             var recommendationsLinearLayout = new Telerik.XamarinForms.DataControls.ListView.ListViewLinearLayout();
             recommendationsLinearLayout.SetValue(Telerik.XamarinForms.DataControls.ListView.ListViewLayoutBase.OrientationProperty, Telerik.XamarinForms.Common.Orientation.Horizontal);
             recommendationsLinearLayout.SetValue(Telerik.XamarinForms.DataControls.ListView.ListViewLayoutBase.HorizontalItemSpacingProperty, 10d);

@@ -1,5 +1,3 @@
-using MelmeVex.RalveTia;
-using MelmeVex.Models;
 using VelbeNo.Client.Models;
 using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
@@ -7,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PortraitContent : ContentView
     {
     }

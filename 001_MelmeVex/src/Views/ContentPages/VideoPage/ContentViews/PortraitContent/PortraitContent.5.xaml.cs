@@ -13,11 +13,11 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 		private object LoadDataTemplate(){
 			var thumbnail = new ImageControllerImage
 			{ImageHeight =
-				Convert.ToInt32(Device.OnIdiom(
+				Convert.ToInt32(ForIdiom(
 				phone: 240,
 				tablet: 330)),
 				ImageWidth =
-				Convert.ToInt32(Device.OnIdiom(
+				Convert.ToInt32(ForIdiom(
 				phone: 160,
 				tablet: 220)),
 				BackgroundColor = (Color)Application.Current.Resources[
@@ -30,10 +30,10 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 			// A black layer at 0.3 opacity over the thumbnail darkens it so the white text stays
 			// readable; it must come after the thumbnail in the grid's children to draw on top.
 			var shade = new StackLayout
-			{HeightRequest = Device.OnIdiom(
+			{HeightRequest = ForIdiom(
 				phone: 240,
 				tablet: 330),
-				WidthRequest = Device.OnIdiom(
+				WidthRequest = ForIdiom(
 				phone: 160,
 				tablet: 220),
 				BackgroundColor = (Color)Application.Current.Resources[
@@ -44,7 +44,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 			var subtitleLabel = new Label
 			{Style = (Style)Application.Current.Resources[
 				"channelItemSubtitleStyle"],
-				CharacterSpacing = Device.OnIdiom(
+				CharacterSpacing = ForIdiom(
 				phone: 0,
 				tablet: 0.12)};
 			subtitleLabel.SetBinding(Label.TextProperty, "Subtitle");
@@ -54,10 +54,10 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 			var subtitle2Label = new Label
 			{Style = (Style)Application.Current.Resources[
 				"channelItemDateStyle"],
-				CharacterSpacing = Device.OnIdiom(
+				CharacterSpacing = ForIdiom(
 				phone: 0,
 				tablet: 0.18),
-				Margin = Device.OnIdiom(
+				Margin = ForIdiom(
 				phone: new Thickness(0, 136, 0, 0),
 				tablet: new Thickness(0, 172, 0, 0))};
 			subtitle2Label.SetBinding(Label.TextProperty, "Subtitle2");
@@ -65,7 +65,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 			var titleLabel = new Label
 			{Style = (Style)Application.Current.Resources[
 				"channelItemTitleStyle"],
-				Margin = Device.OnIdiom(
+				Margin = ForIdiom(
 				phone: new Thickness(0, 8, 0, 0),
 				tablet: new Thickness(0, 5, 0, 0))};
 			titleLabel.SetBinding(Label.TextProperty, "Title");
@@ -78,7 +78,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 			// Hidden on phones, so the duration shows only on tablets; the 1-pixel white BoxView
 			// is a short divider between the clock icon and the text.
 			var durationRow = new FlexLayout
-			{IsVisible = Device.OnIdiom(
+			{IsVisible = ForIdiom(
 				phone: false,
 				tablet: true),
 				Margin = new Thickness(0, 10, 0, 0),
@@ -94,13 +94,13 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 					HeightRequest = 1}, durationLabel}};
 
 			var textStack = new StackLayout
-			{Margin = Device.OnIdiom(
+			{Margin = ForIdiom(
 				phone: new Thickness(8, 8, 8, 8),
 				tablet: new Thickness(14, 12, 23, 0)),
-				WidthRequest = Device.OnIdiom(
+				WidthRequest = ForIdiom(
 				phone: 160,
 				tablet: 220),
-				HeightRequest = Device.OnIdiom(
+				HeightRequest = ForIdiom(
 				phone: 240,
 				tablet: 330),
 				Spacing = 0,
@@ -110,16 +110,24 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 
 			var cell = new ListViewTemplateCell
 			{View = new Grid
-			{WidthRequest = Device.OnIdiom(
+			{WidthRequest = ForIdiom(
 				phone: 160,
 				tablet: 220),
-				HeightRequest = Device.OnIdiom(
+				HeightRequest = ForIdiom(
 				phone: 240,
 				tablet: 330),
 				BackgroundColor = (Color)Application.Current.Resources[
 				"PlaceholderColor"],
 				Children = {thumbnail, shade, textStack}}};
 			return cell;
+		}
+
+		/// <summary>
+		/// The tablet value on tablets, the phone value on every other idiom.
+		/// </summary>
+		private static T ForIdiom<T>(T phone, T tablet)
+		{
+			return Device.Idiom == TargetIdiom.Tablet ? tablet : phone;
 		}
 	}
 }

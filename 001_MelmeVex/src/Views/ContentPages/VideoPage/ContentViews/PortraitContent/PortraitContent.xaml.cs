@@ -14,8 +14,6 @@ using MelmeVex.Interfaces;
 using MelmeVex.ViewModels;
 using MelmeVex.Views.ContentPages.Menu;
 using MelmeVex.Views.BaseContent;
-using MelmeVex.Adapters.Core;
-using MelmeVex.Models;
 using Xamarin.Essentials;
 using Microsoft.AppCenter.Crashes;
 using DeviceInfo = MelmeVex.Views.BaseContent.DeviceInfo;
