@@ -1,0 +1,372 @@
+// Stands in for the Xamarin.Forms platform head (Android/iOS) in a headless text host:
+// the activity's part — lifecycle, page appearing, alerts, back — and the typed commands.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using VelbeNo.Client.Models;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace FormsHost
+{
+    public class Host
+    {
+        private static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(250);
+        private static readonly TimeSpan MaxWait = TimeSpan.FromSeconds(5);
+
+        private readonly UiLoop loop;
+        private readonly NotificationManager notifications;
+        private readonly List<AlertArguments> alerts = new List<AlertArguments>();
+        private Application app;
+        private Page shownRoot;
+        private Page shownLeaf;
+        private TimeSpan? settleBy;
+
+        public Host(UiLoop loop, NotificationManager notifications)
+        {
+            this.loop = loop;
+            this.notifications = notifications;
+        }
+
+        /// <summary>Released each time the screen was printed: the next command may come.</summary>
+        public SemaphoreSlim Ready { get; } = new SemaphoreSlim(0);
+
+        public int ExitCode { get; private set; }
+
+        /// <summary>Runs on the UI loop: creates the app, starts it and shows its page.</summary>
+        public void Start(Func<Application> createApp)
+        {
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, alert) => loop.Enqueue(() => alerts.Add(alert)));
+            loop.AfterWork = Track;
+            loop.Idle = CheckSettled;
+            settleBy = loop.Now + MaxWait;
+            try
+            {
+                app = createApp();
+                app.SendStart();
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("[host] the app failed to start: " + e);
+                ExitCode = 1;
+                loop.Stop();
+            }
+        }
+
+        /// <summary>The page on top: the top modal page, else MainPage.</summary>
+        private Page TopPage()
+        {
+            var root = app?.MainPage;
+            var modals = root?.Navigation.ModalStack;
+            return modals != null && modals.Count > 0 ? modals[modals.Count - 1] : root;
+        }
+
+        private static Page Leaf(Page page)
+        {
+            while (page is IPageContainer<Page> container && container.CurrentPage != null && container.CurrentPage != page)
+                page = container.CurrentPage;
+            return page;
+        }
+
+        /// <summary>Follows MainPage, modal and navigation changes: Disappearing, then Appearing.</summary>
+        private void Track()
+        {
+            var root = TopPage();
+            if (root == null)
+                return;
+            var leaf = Leaf(root);
+            if (root != shownRoot)
+            {
+                var old = shownRoot;
+                shownRoot = root;
+                shownLeaf = leaf;
+                old?.SendDisappearing();
+                Enable(leaf);
+                root.SendAppearing();
+            }
+            else if (leaf != shownLeaf)
+            {
+                var old = shownLeaf;
+                shownLeaf = leaf;
+                old?.SendDisappearing();
+                Enable(leaf);
+                leaf.SendAppearing();
+            }
+        }
+
+        // A page sends its alerts only while it (and so its parents) counts as shown on the platform.
+        private static void Enable(Page page)
+        {
+            for (Element e = page; e != null; e = e.Parent)
+                if (e is VisualElement visual)
+                    visual.IsPlatformEnabled = true;
+        }
+
+        /// <summary>
+        /// Idle: once the UI has settled after a command — quiet for a moment and no async void handler
+        /// running, or an alert open — or the wait ran out, print the screen.
+        /// </summary>
+        private void CheckSettled()
+        {
+            if (settleBy == null)
+                return;
+            var page = shownLeaf;
+            if (page != null && Screen.Realize(page) > 0)
+                loop.MarkWork();
+            var now = loop.Now;
+            var settled = now - loop.LastWork >= Quiet && (loop.PendingHandlers == 0 || alerts.Count > 0);
+            if (!settled && now < settleBy.Value)
+                return;
+            settleBy = null;
+            if (!settled)
+                Console.WriteLine($"[host] not settled after {MaxWait.TotalSeconds:0} s ({loop.PendingHandlers} handlers running)");
+            Print();
+            Ready.Release();
+        }
+
+        private void Print()
+        {
+            var top = TopPage();
+            if (top == null)
+            {
+                Console.WriteLine("== (no page)");
+                return;
+            }
+            var stack = top.Navigation.NavigationStack.Select(p => p.GetType().Name).ToList();
+            var leaf = Leaf(top);
+            Console.WriteLine("== " + leaf.GetType().Name + (string.IsNullOrEmpty(leaf.Title) ? "" : " \"" + leaf.Title + "\"")
+                + (stack.Count > 1 ? "   (stack: " + string.Join(" > ", stack) + ")" : "")
+                + (leaf.IsBusy ? "   (busy)" : ""));
+            foreach (var line in Screen.Render(leaf))
+                Console.WriteLine(line);
+            foreach (var alert in alerts)
+                Console.WriteLine($"!! alert \"{alert.Title}\": {alert.Message?.Replace("\r", "").Replace("\n", " / ")}   "
+                    + string.Concat(new[] { alert.Accept, alert.Cancel }.Where(b => b != null).Select(b => "[" + b + "]")));
+            Console.Out.Flush();
+        }
+
+        public void Quit() => loop.Stop();
+
+        /// <summary>Runs one typed command on the UI loop; then the screen is printed once settled.</summary>
+        public void Execute(string line)
+        {
+            if (Console.IsInputRedirected)
+                Console.WriteLine("> " + line);
+            var space = line.Trim().IndexOf(' ');
+            var verb = (space < 0 ? line.Trim() : line.Trim().Substring(0, space)).ToLowerInvariant();
+            var rest = space < 0 ? "" : Unquote(line.Trim().Substring(space + 1).Trim());
+            string error;
+            try
+            {
+                error = Run(verb, rest);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine($"[host] exception while running '{line.Trim()}': {e}");
+                error = null;
+            }
+            if (verb == "quit")
+                return;
+            if (error != null)
+            {
+                Console.WriteLine("[host] " + error);
+                Ready.Release();
+                return;
+            }
+            settleBy = loop.Now + MaxWait;
+        }
+
+        /// <summary>Returns an error text, or null when the command ran.</summary>
+        private string Run(string verb, string rest)
+        {
+            var page = shownLeaf;
+            if ((verb == "tap" || verb == "type") && alerts.Count > 0)
+                return "an alert is open: answer it (alert <button>) or cancel it (back)";
+            switch (verb)
+            {
+                case "tap":
+                    // The first match something reacts to (a label beside a switch names the switch too).
+                    string refused = null;
+                    foreach (var target in Screen.Find(page, rest, e => true, Screen.TextOf))
+                    {
+                        var result = Tap(target);
+                        if (result == null)
+                            return null;
+                        refused = refused ?? result;
+                    }
+                    return refused ?? $"nothing visible matches '{rest}'";
+                case "type":
+                    return TypeInto(page, rest);
+                case "back":
+                    return Back();
+                case "alert":
+                    return Answer(rest);
+                case "push":
+                    var parts = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+                    if (parts.Length < 2 || !Enum.TryParse(parts[0], true, out PushNotificationCommand command))
+                        return "usage: push <PlayVideo|PlayLivestream> <videoId>";
+                    notifications.Receive(command, parts[1]);
+                    return null;
+                case "sleep":
+                    app.SendSleep();
+                    return null;
+                case "resume":
+                    app.SendResume();
+                    return null;
+                case "quit":
+                    Quit();
+                    return null;
+                case "show":
+                    return null;
+                default:
+                    return "commands: tap <text or #name> | type <entry> <text> | back | alert <button> | "
+                        + "push <PlayVideo|PlayLivestream> <videoId> | sleep | resume | show | quit";
+            }
+        }
+
+        private static string Unquote(string text) =>
+            text.Length >= 2 && text.StartsWith("\"") && text.EndsWith("\"") ? text.Substring(1, text.Length - 2) : text;
+
+        /// <summary>What a finger on the element does: its own control or gesture, else the nearest ancestor's.</summary>
+        private static string Tap(Element target)
+        {
+            if (target is VisualElement visual && !visual.IsEnabled)
+                return "refused: the element is disabled";
+            for (var e = target; e != null && !(e is Page); e = e.Parent)
+            {
+                switch (e)
+                {
+                    case Button button:
+                        button.SendPressed();
+                        button.SendReleased();
+                        button.SendClicked();
+                        return null;
+                    case ImageButton imageButton:
+                        imageButton.SendPressed();
+                        imageButton.SendReleased();
+                        imageButton.SendClicked();
+                        return null;
+                    case Switch sw:
+                        sw.IsToggled = !sw.IsToggled;
+                        return null;
+                    case CheckBox box:
+                        box.IsChecked = !box.IsChecked;
+                        return null;
+                }
+                var taps = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().Where(t => t.NumberOfTapsRequired == 1).ToList();
+                if (taps?.Count > 0)
+                {
+                    foreach (var tap in taps)
+                        tap.SendTapped((View)e);
+                    return null;
+                }
+                if (e is Cell cell && e.Parent is ListView listView)
+                {
+                    var cells = ((ITemplatedItemsView<Cell>)listView).TemplatedItems;
+                    for (var i = 0; i < cells.Count; i++)
+                        if (cells[i] == cell)
+                        {
+                            listView.NotifyRowTapped(i, cell);
+                            return null;
+                        }
+                }
+                if (e.Parent is SelectableItemsView selectable && selectable.SelectionMode != SelectionMode.None)
+                {
+                    selectable.SelectedItem = e.BindingContext;
+                    return null;
+                }
+                var tapItem = Screen.TapItemMethod(e.Parent);
+                if (tapItem != null)
+                {
+                    tapItem.Invoke(e.Parent, new[] { e.BindingContext });
+                    return null;
+                }
+            }
+            return "nothing reacts to a tap there";
+        }
+
+        /// <summary>type &lt;entry&gt; &lt;text&gt;: the entry is "#name" or its placeholder (quoted, or the shortest leading words that match).</summary>
+        private static string TypeInto(Page page, string rest)
+        {
+            var words = SplitFirst(rest);
+            Element input = null;
+            string text = null;
+            foreach (var (key, value) in words)
+            {
+                input = Screen.Find(page, key, Screen.IsInput, Screen.Placeholder).FirstOrDefault();
+                text = value;
+                if (input != null)
+                    break;
+            }
+            if (input == null)
+                return $"no visible entry matches '{rest}'";
+            if (input is VisualElement visual && !visual.IsEnabled)
+                return "refused: the entry is disabled";
+            var controller = (IElementController)input;
+            controller.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            if (input is SearchBar)
+                controller.SetValueFromRenderer(SearchBar.TextProperty, text);
+            else if (input is InputView)
+                controller.SetValueFromRenderer(InputView.TextProperty, text);
+            else
+                Screen.StringProperty(input, "Text").SetValue(input, text);
+            controller.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            if (input is SearchBar searchBar)
+                searchBar.OnSearchButtonPressed();
+            else
+                input.GetType().GetMethod("SendCompleted", System.Type.EmptyTypes)?.Invoke(input, null);
+            return null;
+        }
+
+        // "a b c" → ("a", "b c"), ("a b", "c"); a quoted first part is taken as is.
+        private static IEnumerable<(string, string)> SplitFirst(string rest)
+        {
+            if (rest.StartsWith("\"") && rest.IndexOf('"', 1) > 0)
+            {
+                var end = rest.IndexOf('"', 1);
+                yield return (rest.Substring(1, end - 1), rest.Substring(end + 1).Trim());
+                yield break;
+            }
+            var words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            for (var i = 1; i < words.Length; i++)
+                yield return (string.Join(" ", words.Take(i)), string.Join(" ", words.Skip(i)));
+            if (words.Length == 1)
+                yield return (words[0], "");
+        }
+
+        private string Back()
+        {
+            if (alerts.Count > 0)
+            {
+                var alert = alerts[alerts.Count - 1];
+                alerts.Remove(alert);
+                alert.SetResult(false);
+                return null;
+            }
+            var top = TopPage();
+            if (top == null || top.SendBackButtonPressed())
+                return null;
+            var navigation = Leaf(top).Navigation;
+            if (navigation.NavigationStack.Count > 1)
+            {
+                navigation.PopAsync();
+                return null;
+            }
+            return "back is not handled: the app would go to the background";
+        }
+
+        private string Answer(string button)
+        {
+            if (alerts.Count == 0)
+                return "no alert is open";
+            var alert = alerts[alerts.Count - 1];
+            bool Is(string b) => b != null && string.Equals(b, button, StringComparison.OrdinalIgnoreCase);
+            if (!Is(alert.Accept) && !Is(alert.Cancel))
+                return $"the open alert has no button '{button}'";
+            alerts.Remove(alert);
+            alert.SetResult(Is(alert.Accept));
+            return null;
+        }
+    }
+}
