@@ -11,20 +11,25 @@ namespace MelmeVex.Tests
     {
         private readonly Process process;
 
-        public ContentServerProcess(int eventInSeconds = 120)
+        public ContentServerProcess(int eventInSeconds = 120, int port = 0)
         {
-            Port = LoopbackServer.FreePort();
+            Port = port == 0 ? LoopbackServer.FreePort() : port;
             process = Process.Start(new ProcessStartInfo("dotnet",
-                $"\"{Path.Combine(AppContext.BaseDirectory, "ContentServer.dll")}\" --port {Port} --event-in {eventInSeconds}")
+                $"\"{Path.Combine(AppContext.BaseDirectory.Replace(Path.Combine("tests", "MelmeVex.Tests"), Path.Combine("stubs", "ContentServer")), "ContentServer.dll")}\" --port {Port} --event-in {eventInSeconds}")
             {
                 RedirectStandardOutput = true,
                 UseShellExecute = false
             });
-            var line = process.StandardOutput.ReadLine();
-            if (line == null || !line.Contains("listening"))
-                throw new InvalidOperationException("content server did not start: " + line);
-            process.OutputDataReceived += (sender, e) => { if (e.Data != null) lock (Output) Output.Add(e.Data); };
+            var listening = new System.Threading.ManualResetEventSlim();
+            process.OutputDataReceived += (sender, e) =>
+            {
+                if (e.Data == null) return;
+                lock (Output) Output.Add(e.Data);
+                if (e.Data.Contains("listening")) listening.Set();
+            };
             process.BeginOutputReadLine();
+            if (!listening.Wait(20000))
+                throw new InvalidOperationException("content server did not start");
         }
 
         public int Port { get; }

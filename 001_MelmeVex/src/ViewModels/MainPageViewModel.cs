@@ -41,7 +41,6 @@ namespace MelmeVex.ViewModels
         bool _ShowCountdown;
         bool forceRefresh;
         bool menuIsVisible;
-        bool liveEventCheckStarted;
 
         public MainPageViewModel(INavigationService navService) : base(navService)
         {
@@ -141,23 +140,14 @@ namespace MelmeVex.ViewModels
                 IsBusy = false;
             }
 
-            // App loads the start settings in the background, so they may arrive after this page
-            // and are read again on every check. The check runs on the UI thread every second: it
-            // starts the countdown, hands a live event's command to its slide and reloads the hero
-            // stage once the event is over.
-            if (!liveEventCheckStarted)
+            // App loads the start settings in the background, so they may arrive after this page.
+            // Once they are there, the live event is checked on the UI thread; CheckLiveEvent
+            // returns false, which ends the timer.
+            Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
-                liveEventCheckStarted = true;
-                Device.StartTimer(TimeSpan.FromSeconds(1), () =>
-                {
-                    appStartSetting = LiveEventManager.Instance.AppStartSettings;
-                    if (appStartSetting != null)
-                    {
-                        CheckLiveEvent();
-                    }
-                    return true;
-                });
-            }
+                appStartSetting = LiveEventManager.Instance.AppStartSettings;
+                return appStartSetting == null || CheckLiveEvent();
+            });
         }
         void GetLiveEvent()
         {

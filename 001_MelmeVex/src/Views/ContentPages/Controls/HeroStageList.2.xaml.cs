@@ -255,14 +255,14 @@ namespace MelmeVex.Views.ContentPages.Controls
 		}
 
 		/// <summary>
-		/// Looks up the control's own resources first, then falls back to application resources;
-		/// the indexer there throws if the key is missing in both.
+		/// Looks up the control's own resources first, then falls back to application resources,
+		/// their merged dictionaries included; throws if the key is missing in both.
 		/// </summary>
 		private object FindResource(string key)
 		{
 			if (Resources.TryGetValue(key, out var value))
 				return value;
-			return Application.Current.Resources[key];
+			return Application.Current.Resources.TryGetValue(key, out value) ? value : throw new KeyNotFoundException(key);
 		}
     }
 }

@@ -466,7 +466,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
             var busyIndicator = new ActivityIndicator();
             busyIndicator.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBusy"));
             busyIndicator.SetBinding(ActivityIndicator.IsRunningProperty, new Binding("IsBusy"));
-            busyIndicator.Color = (Color)Application.Current.Resources["WhiteColor"];
+            busyIndicator.SetDynamicResource(ActivityIndicator.ColorProperty, "WhiteColor");
             busyIndicator.Scale = 1;
             busyIndicator.VerticalOptions = LayoutOptions.Center;
             busyIndicator.HorizontalOptions = LayoutOptions.Center;

@@ -20,8 +20,8 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 				Convert.ToInt32(ForIdiom(
 				phone: 160,
 				tablet: 220)),
-				BackgroundColor = (Color)Application.Current.Resources[
-				"PlaceholderColor"],
+				BackgroundColor = (Color)AppResource(
+				"PlaceholderColor"),
 				IsVisible = true};
 			Grid.SetRow(thumbnail, 0);
 			thumbnail.SetValue(Image.AspectProperty, Aspect.AspectFill);
@@ -36,8 +36,8 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 				WidthRequest = ForIdiom(
 				phone: 160,
 				tablet: 220),
-				BackgroundColor = (Color)Application.Current.Resources[
-				"BlackColor"],
+				BackgroundColor = (Color)AppResource(
+				"BlackColor"),
 				Opacity = 0.3};
 			Grid.SetRow(shade, 0);
 
@@ -116,10 +116,19 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 				HeightRequest = ForIdiom(
 				phone: 240,
 				tablet: 330),
-				BackgroundColor = (Color)Application.Current.Resources[
-				"PlaceholderColor"],
+				BackgroundColor = (Color)AppResource(
+				"PlaceholderColor"),
 				Children = {thumbnail, shade, textStack}}};
 			return cell;
+		}
+
+		/// <summary>
+		/// An application resource, also one from a merged dictionary, which the indexer does not
+		/// search; throws if the key is missing.
+		/// </summary>
+		private static object AppResource(string key)
+		{
+			return Application.Current.Resources.TryGetValue(key, out var value) ? value : throw new System.Collections.Generic.KeyNotFoundException(key);
 		}
 
 		/// <summary>
