@@ -23,9 +23,9 @@ done
 log="${TMPDIR:-/tmp}/contentserver.$port.log"
 # Own session, so the whole server process group can be stopped and Ctrl-C reaches only the host.
 # shellcheck disable=SC2086
-setsid dotnet run --no-build --project stubs/ContentServer -- --port "$port" ${SERVER_ARGS:-} >"$log" 2>&1 </dev/null &
+setsid dotnet stubs/ContentServer/bin/Debug/net10.0/ContentServer.dll --port "$port" ${SERVER_ARGS:-} >"$log" 2>&1 </dev/null &
 server=$!
-stop_server() { kill -- "-$server" 2>/dev/null; wait "$server" 2>/dev/null; }
+stop_server() { kill -- "-$server" 2>/dev/null; wait "$server" 2>/dev/null; kill "$tail" 2>/dev/null; }
 trap stop_server EXIT
 
 for _ in $(seq 300); do
@@ -34,6 +34,9 @@ for _ in $(seq 300); do
     sleep 0.1
 done
 grep -q "ContentServer listening on" "$log" || { echo "run.sh: the content server did not start (log: $log)" >&2; exit 1; }
+# What the server prints (analytics events) is shown on stderr.
+tail -n 0 -f "$log" >&2 &
+tail=$!
 echo "[run.sh] content server on http://127.0.0.1:$port/ (log: $log)" >&2
 
-dotnet run --no-build --project stubs/FormsHost -- --server "http://127.0.0.1:$port" "$@"
+dotnet stubs/FormsHost/bin/Debug/net10.0/FormsHost.dll --server "http://127.0.0.1:$port" "$@"

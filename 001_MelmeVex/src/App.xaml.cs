@@ -166,7 +166,8 @@ namespace MelmeVex
             // app. Without start settings no live event is checked.
             try
             {
-                var appStartContent = await new SymeNix.AppServices.Services.AppStartService().AppStartAsync();
+                // Fetched fresh on every start: the countdown counts from the server time it carries.
+                var appStartContent = await new SymeNix.AppServices.Services.AppStartService().AppStartAsync(true);
                 // The remote settings arrive untyped. LiveEventManager polls the live event with
                 // them, and the home page reads them for its countdown once they are set.
                 LiveEventManager.Instance.AppStartSettings = (appStartContent?.RemoteSettings as JToken)?.ToObject<AppStartSettings>();

@@ -184,8 +184,8 @@ namespace ContentServer
         }
 
         /// <summary>
-        /// Video/HeroStage?ChannelId=id: a slide per channel video, then the event slide, which opens
-        /// the live page only once the event has begun.
+        /// Video/HeroStage?ChannelId=id: the event slide first (the hero stage counts down on its first
+        /// slide), which opens the live page only once the event has begun, then a slide per channel video.
         /// </summary>
         public JObject HeroStage(string channelId, RequestContext rc)
         {
@@ -196,7 +196,7 @@ namespace ContentServer
             var live = EventVideo((string)channel["Event"], rc);
             if (live != null)
             {
-                slides.Add(new JObject
+                slides.Insert(0, new JObject
                 {
                     ["ClassName"] = "CustomVideoMenuItem",
                     ["UnId"] = live["UnId"],
