@@ -52,7 +52,11 @@ namespace MelmeVex.Tests
                 string since;
                 lock (output) since = output.ToString(mark, output.Length - mark);
                 if (since.Contains(text))
-                    return since;
+                {
+                    // The rest of the page follows in the same burst.
+                    Thread.Sleep(200);
+                    lock (output) return output.ToString(mark, output.Length - mark);
+                }
                 if (DateTime.UtcNow > until || process.HasExited)
                     throw new TimeoutException($"'{text}' not shown; output since the last command:\n{since}");
                 Thread.Sleep(50);
@@ -69,6 +73,23 @@ namespace MelmeVex.Tests
             WaitFor("> " + command, seconds);
             lock (output) mark = output.ToString().IndexOf("> " + command, mark) + command.Length + 2;
             return WaitFor(expected, seconds);
+        }
+
+        /// <summary>
+        /// Shows the page again until it holds the text: for what the app loads after it settled.
+        /// </summary>
+        public string Poll(string expected, int seconds = 20)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            while (true)
+            {
+                var shown = Do("show", "== ");
+                if (shown.Contains(expected))
+                    return shown;
+                if (DateTime.UtcNow > until)
+                    throw new TimeoutException($"'{expected}' not shown; last page:\n{shown}");
+                Thread.Sleep(300);
+            }
         }
 
         public bool Quit(int seconds = 20)

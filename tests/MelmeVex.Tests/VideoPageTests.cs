@@ -1,0 +1,51 @@
+using Xunit;
+
+namespace MelmeVex.Tests
+{
+    public class VideoPageTests
+    {
+        [Fact]
+        public void TileOpensTheVideoWhichPlaysPausesAndOpensARecommendation()
+        {
+            using (var server = new ContentServerProcess())
+            using (var app = new AppSession(server.Port, AppSession.NewDataHome()))
+            {
+                app.WaitFor("Festival highlights");
+                var video = app.Do("tap The new series", "Summer festival");
+                Assert.Contains("(stack: MainPage > VideoPage)", video);
+                Assert.Contains("[video Playing", video);
+                Assert.Contains("/media/v1001/master.m3u8", video);
+                Assert.Contains("\"A first look at the new series.\"", video);
+                Assert.Contains("\"Background report\"", video);
+
+                Assert.Contains("[video Paused", app.Do("tap video_controls/video_pause.png", "video-play.png"));
+
+                app.Do("tap Summer festival", "== VideoPage");
+                var recommended = app.Poll("/media/v3001/");
+                Assert.Contains("[video Playing", recommended);
+
+                Assert.Contains("== MainPage", app.Do("back", "Festival highlights"));
+                Assert.True(app.Quit());
+                Assert.Contains(server.Output, line => line.StartsWith("analytics: ItemShow") && line.Contains("Id=v1001"));
+                Assert.Contains(server.Output, line => line.StartsWith("analytics: ItemClose"));
+            }
+        }
+
+        [Fact]
+        public void HeartMakesTheVideoAFavouriteThatIsShownSetOnTheNextVisit()
+        {
+            using (var server = new ContentServerProcess())
+            using (var app = new AppSession(server.Port, AppSession.NewDataHome(), "--tablet"))
+            {
+                app.WaitFor("Festival highlights");
+                app.Do("tap The new series", "favorites_inactive");
+                app.Do("tap video_controls/favorites_inactive.png", "favorites_active");
+                app.Do("back", "Festival highlights");
+                Assert.Contains("favorites_active", app.Do("tap The new series", "Background report"));
+                app.Do("tap video_controls/favorites_active.png", "favorites_inactive");
+                app.Do("back", "Festival highlights");
+                Assert.Contains("favorites_inactive", app.Do("tap The new series", "Background report"));
+            }
+        }
+    }
+}
