@@ -2,6 +2,7 @@
 // the activity's part — lifecycle, page appearing, alerts, back — and the typed commands.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using VelbeNo.Client.Models;
@@ -220,7 +221,7 @@ namespace FormsHost
                 case "show":
                     return null;
                 default:
-                    return "commands: tap <text or #name> | type <entry> <text> | back | alert <button> | "
+                    return "commands: tap <text or #name> | type <entry> <text> | type <slider or #name> <value> | back | alert <button> | "
                         + "push <PlayVideo|PlayLivestream> <videoId> | sleep | resume | show | quit";
             }
         }
@@ -286,7 +287,10 @@ namespace FormsHost
             return "nothing reacts to a tap there";
         }
 
-        /// <summary>type &lt;entry&gt; &lt;text&gt;: the entry is "#name" or its placeholder (quoted, or the shortest leading words that match).</summary>
+        /// <summary>
+        /// type &lt;entry&gt; &lt;text&gt;: the entry is "#name" or its placeholder (quoted, or the shortest leading words that match);
+        /// type &lt;slider&gt; &lt;value&gt;: a drag of the Slider "#name" or "slider" (the first visible one) to the value.
+        /// </summary>
         private static string TypeInto(Page page, string rest)
         {
             var words = SplitFirst(rest);
@@ -294,16 +298,25 @@ namespace FormsHost
             string text = null;
             foreach (var (key, value) in words)
             {
-                input = Screen.Find(page, key, Screen.IsInput, Screen.Placeholder).FirstOrDefault();
+                input = Screen.Find(page, key, e => Screen.IsInput(e) || e is Slider, e => e is Slider ? "slider" : Screen.Placeholder(e)).FirstOrDefault();
                 text = value;
                 if (input != null)
                     break;
             }
             if (input == null)
-                return $"no visible entry matches '{rest}'";
+                return $"no visible entry or slider matches '{rest}'";
             if (input is VisualElement visual && !visual.IsEnabled)
                 return "refused: the entry is disabled";
             var controller = (IElementController)input;
+            if (input is Slider slider)
+            {
+                if (!double.TryParse(text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out var value))
+                    return "usage: type <slider or #name> <value, e.g. 0.5>";
+                ((ISliderController)slider).SendDragStarted();
+                controller.SetValueFromRenderer(Slider.ValueProperty, value);
+                ((ISliderController)slider).SendDragCompleted();
+                return null;
+            }
             controller.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             if (input is SearchBar)
                 controller.SetValueFromRenderer(SearchBar.TextProperty, text);

@@ -4,8 +4,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -215,6 +217,12 @@ namespace FormsHost
                     return "CheckBox " + Named(e) + Quote(TextOf(e)) + ": " + (box.IsChecked ? "checked" : "unchecked") + enabled;
                 case Slider slider:
                     return "Slider " + Named(e) + slider.Value + " of " + slider.Maximum + enabled;
+                case WebView web:
+                    // The page's text as a browser shows it (tags dropped, whitespace collapsed), in full.
+                    var html = (web.Source as HtmlWebViewSource)?.Html;
+                    var shown = html == null ? null : Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", " ")), @"\s+", " ").Trim();
+                    return web.Source is UrlWebViewSource url ? "WebView " + Named(e) + "<" + url.Url + ">"
+                        : string.IsNullOrEmpty(shown) ? null : "WebView " + Named(e) + "\"" + shown + "\"";
                 case ActivityIndicator indicator:
                     return indicator.IsRunning ? "(loading)" : null;
                 case RefreshView refresh:

@@ -78,13 +78,13 @@ namespace MelmeVex.Tests
         /// <summary>
         /// Shows the page again until it holds the text: for what the app loads after it settled.
         /// </summary>
-        public string Poll(string expected, int seconds = 20)
+        public string Poll(string expected, string absent = null, int seconds = 20)
         {
             var until = DateTime.UtcNow.AddSeconds(seconds);
             while (true)
             {
                 var shown = Do("show", "== ");
-                if (shown.Contains(expected))
+                if (shown.Contains(expected) && (absent == null || !shown.Contains(absent)))
                     return shown;
                 if (DateTime.UtcNow > until)
                     throw new TimeoutException($"'{expected}' not shown; last page:\n{shown}");

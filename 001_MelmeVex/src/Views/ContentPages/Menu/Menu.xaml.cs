@@ -414,6 +414,9 @@ namespace MelmeVex.Views.ContentPages.Menu
             {
                 CloseSideMenu();
             }
+            // As on back, the home entry is selected again, so the page left stays reachable.
+            if (SideMenuItem != null)
+                ResetSideMenuSelection();
             // Pops every page above the root; the pops are not awaited, so they are all started at
             // once. With only the root on the stack, the root MainPage scrolls to top instead.
             int count = Navigation.NavigationStack.Count;
