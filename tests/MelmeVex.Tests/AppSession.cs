@@ -92,6 +92,8 @@ namespace MelmeVex.Tests
             }
         }
 
+        public bool Ended(int seconds = 20) => process.WaitForExit(seconds * 1000);
+
         public bool Quit(int seconds = 20)
         {
             process.StandardInput.WriteLine("quit");
