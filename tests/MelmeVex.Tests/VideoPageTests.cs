@@ -32,6 +32,21 @@ namespace MelmeVex.Tests
         }
 
         [Fact]
+        public void StepAndSeekMoveThePlayerAndTheShownTime()
+        {
+            using (var server = new ContentServerProcess())
+            using (var app = new AppSession(server.Port, AppSession.NewDataHome(), "--tablet"))
+            {
+                app.WaitFor("Festival highlights");
+                app.Do("tap The new series", "forward_inactive");
+                Assert.Contains("\"00:00:1", app.Do("tap video_controls/forward_inactive.png", "[video Playing 00:1"));
+                Assert.Contains("\"00:00:0", app.Do("tap video_controls/back_inactive.png", "[video Playing 00:0"));
+                // Half of the video's 3:25.
+                Assert.Contains("\"00:01:42\"", app.Do("type slider 0.5", "[video Playing 01:4"));
+            }
+        }
+
+        [Fact]
         public void HeartMakesTheVideoAFavouriteThatIsShownSetOnTheNextVisit()
         {
             using (var server = new ContentServerProcess())
