@@ -220,9 +220,16 @@ namespace FormsHost
                     return null;
                 case "show":
                     return null;
+                case "refresh":
+                    // Pull to refresh: the first visible RefreshView starts refreshing, which runs its command.
+                    var pull = Screen.Walk(page).OfType<RefreshView>().FirstOrDefault();
+                    if (pull == null || !pull.IsEnabled)
+                        return "nothing to refresh here";
+                    pull.SetValueFromRenderer(RefreshView.IsRefreshingProperty, true);
+                    return null;
                 default:
                     return "commands: tap <text or #name> | type <entry> <text> | type <slider or #name> <value> | back | alert <button> | "
-                        + "push <PlayVideo|PlayLivestream> <videoId> | sleep | resume | show | quit";
+                        + "push <PlayVideo|PlayLivestream> <videoId> | refresh | sleep | resume | show | quit";
             }
         }
 

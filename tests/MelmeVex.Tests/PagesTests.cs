@@ -25,6 +25,8 @@ namespace MelmeVex.Tests
                 var channels = Open(app, "Channels", "Festival highlights");
                 Assert.Contains("(stack: MainPage > ChannelsPage)", channels);
                 Assert.Contains("\"Training camp\"", channels);
+                app.Do("refresh", "ChannelsPage");
+                Assert.Contains("\"Training camp\"", app.Poll("Training camp", absent: "(refreshing)"));
 
                 Assert.Contains("/media/v2002/", app.Do("tap City marathon", "[video Playing"));
                 app.Do("back", "ChannelsPage");
