@@ -47,8 +47,6 @@ namespace MonkeyCache.FileStore
             return File.Exists(path) ? JsonConvert.DeserializeObject<Entry>(File.ReadAllText(path)) : null;
         }
 
-        public bool Exists(string key) => File.Exists(PathOf(key));
-
         public bool IsExpired(string key)
         {
             var entry = Read(key);

@@ -36,11 +36,6 @@ namespace MelmeVex.Tests
 
         public static string NewDataHome() => Path.Combine(Path.GetTempPath(), "melmevex-app-" + Guid.NewGuid().ToString("N"));
 
-        public string Output
-        {
-            get { lock (output) return output.ToString(); }
-        }
-
         /// <summary>
         /// Waits until the output since the last command holds the text; returns that output.
         /// </summary>
@@ -97,7 +92,7 @@ namespace MelmeVex.Tests
         public bool Quit(int seconds = 20)
         {
             process.StandardInput.WriteLine("quit");
-            return process.WaitForExit(seconds * 1000);
+            return Ended(seconds);
         }
 
         public void Dispose()

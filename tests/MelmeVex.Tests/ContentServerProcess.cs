@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 
@@ -34,7 +35,7 @@ namespace MelmeVex.Tests
 
         public int Port { get; }
 
-        public System.Collections.Generic.List<string> Output { get; } = new System.Collections.Generic.List<string>();
+        public List<string> Output { get; } = new List<string>();
 
         public void Dispose()
         {

@@ -23,40 +23,31 @@ namespace VelbeNo.Client.Services.RequestProviders
 
         public async Task<TResult> GetWithCacheAsync<TResult>(string uri, bool forceRefresh = false)
         {
+            // Offline, the cached copy is used even when it has expired.
             string json;
-            if (Connectivity.NetworkAccess != NetworkAccess.Internet)
-            {
-                json = Barrel.Current.Get<string>(uri);
-            }
-            else if (!forceRefresh && Barrel.Current.Exists(uri) && !Barrel.Current.IsExpired(uri))
-            {
-                json = Barrel.Current.Get<string>(uri);
-            }
-            else
+            if (Connectivity.NetworkAccess == NetworkAccess.Internet && (forceRefresh || Barrel.Current.IsExpired(uri)))
             {
                 json = await SendAsync(new HttpRequestMessage(HttpMethod.Get, uri), "").ConfigureAwait(false);
                 Barrel.Current.Add(uri, json, SettingsServiceBase.InternalInstance.ServicesCache);
             }
+            else
+            {
+                json = Barrel.Current.Get<string>(uri);
+            }
             return json == null ? default(TResult) : JsonConvert.DeserializeObject<TResult>(json);
         }
 
-        public async Task<TResult> GetAsync<TResult>(string uri, string token = "")
+        public Task<TResult> GetAsync<TResult>(string uri, string token = "")
         {
-            var json = await SendAsync(new HttpRequestMessage(HttpMethod.Get, uri), token).ConfigureAwait(false);
-            return JsonConvert.DeserializeObject<TResult>(json);
+            return SendAsync<TResult>(new HttpRequestMessage(HttpMethod.Get, uri), token);
         }
 
-        public async Task<TResult> PostAsync<TResult>(string uri, object data, string token = "", string header = "")
+        public Task<TResult> PostAsync<TResult>(string uri, object data, string token = "", string header = "")
         {
-            var request = new HttpRequestMessage(HttpMethod.Post, uri)
-            {
-                Content = new StringContent(JsonConvert.SerializeObject(data), Encoding.UTF8, "application/json")
-            };
-            var json = await SendAsync(request, token).ConfigureAwait(false);
-            return JsonConvert.DeserializeObject<TResult>(json);
+            return SendAsync<TResult>(new HttpRequestMessage(HttpMethod.Post, uri) { Content = JsonBody(data) }, token);
         }
 
-        public async Task<TResult> PostAsync<TResult>(string uri, string data, string clientId, string clientSecret)
+        public Task<TResult> PostAsync<TResult>(string uri, string data, string clientId, string clientSecret)
         {
             var request = new HttpRequestMessage(HttpMethod.Post, uri)
             {
@@ -64,23 +55,25 @@ namespace VelbeNo.Client.Services.RequestProviders
             };
             request.Headers.Authorization = new AuthenticationHeaderValue("Basic",
                 Convert.ToBase64String(Encoding.UTF8.GetBytes(clientId + ":" + clientSecret)));
-            var json = await SendAsync(request, "").ConfigureAwait(false);
-            return JsonConvert.DeserializeObject<TResult>(json);
+            return SendAsync<TResult>(request, "");
         }
 
-        public async Task<TResult> PutAsync<TResult>(string uri, TResult data, string token = "", string header = "")
+        public Task<TResult> PutAsync<TResult>(string uri, TResult data, string token = "", string header = "")
         {
-            var request = new HttpRequestMessage(HttpMethod.Put, uri)
-            {
-                Content = new StringContent(JsonConvert.SerializeObject(data), Encoding.UTF8, "application/json")
-            };
-            var json = await SendAsync(request, token).ConfigureAwait(false);
-            return JsonConvert.DeserializeObject<TResult>(json);
+            return SendAsync<TResult>(new HttpRequestMessage(HttpMethod.Put, uri) { Content = JsonBody(data) }, token);
         }
 
-        public async Task DeleteAsync(string uri, string token = "")
+        public Task DeleteAsync(string uri, string token = "")
         {
-            await SendAsync(new HttpRequestMessage(HttpMethod.Delete, uri), token).ConfigureAwait(false);
+            return SendAsync(new HttpRequestMessage(HttpMethod.Delete, uri), token);
+        }
+
+        private static StringContent JsonBody(object data) =>
+            new StringContent(JsonConvert.SerializeObject(data), Encoding.UTF8, "application/json");
+
+        private static async Task<TResult> SendAsync<TResult>(HttpRequestMessage request, string token)
+        {
+            return JsonConvert.DeserializeObject<TResult>(await SendAsync(request, token).ConfigureAwait(false));
         }
 
         private static async Task<string> SendAsync(HttpRequestMessage request, string token)
