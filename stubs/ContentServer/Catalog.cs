@@ -51,10 +51,7 @@ namespace ContentServer
             foreach (var article in Read(Path.Combine(dataFolder, "articles.json")).Properties())
                 articles[article.Name] = (JObject)article.Value;
             appStart = Read(Path.Combine(dataFolder, "appstart.json"));
-            Location = Read(Path.Combine(dataFolder, "location.json"));
         }
-
-        public JObject Location { get; }
 
         public bool IsLive => DateTimeOffset.UtcNow >= eventStart;
 

@@ -1,4 +1,5 @@
-// Stand-in for the content server (Mobile_V6 API and location lookup): HTTP on 127.0.0.1, routes as SERVER-CONTRACT.md §1-§8.
+// Stand-in for the content server (Mobile_V6 API): HTTP on 127.0.0.1, serving the app's pages, channels, videos,
+// favourites, search, articles, start settings and live event, and printing the analytics events it gets.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -17,7 +18,7 @@ namespace ContentServer
     /// Usage: ContentServer [--port 5080] [--event-in 120]
     /// --port: loopback port to listen on; --event-in: seconds from server start to the live event start.
     /// Answers GET/POST /{folder}/Api/{app}/{client}/{country}/{Controller}/{Action}?query in the
-    /// ServiceResult envelope, and GET /Api/Locations as plain JSON. Runs until killed.
+    /// ServiceResult envelope. Runs until killed.
     /// </summary>
     public static class Program
     {
@@ -126,9 +127,6 @@ namespace ContentServer
             string[] segments = request.Url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToArray();
             int api = Array.FindIndex(segments, s => s.Equals("Api", StringComparison.OrdinalIgnoreCase));
             string[] rest = api < 0 ? new string[0] : segments.Skip(api + 1).ToArray();
-
-            if (rest.Length == 1 && rest[0].Equals("Locations", StringComparison.OrdinalIgnoreCase))
-                return catalog.Location.DeepClone();
 
             if (rest.Length < 5)
             {

@@ -5,7 +5,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
+using MelmeVex.Views;
+using MelmeVex.Views.ContentPages.LivePage;
+using MelmeVex.Views.ContentPages.VideoPage;
+using Telerik.XamarinForms.Primitives;
 using VelbeNo.Client.Models;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -13,6 +18,8 @@ namespace FormsHost
 {
     public class Host
     {
+        private enum ScreenLock { None, Portrait, Landscape }
+
         private static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(250);
         private static readonly TimeSpan MaxWait = TimeSpan.FromSeconds(5);
 
@@ -23,6 +30,7 @@ namespace FormsHost
         private Page shownRoot;
         private Page shownLeaf;
         private TimeSpan? settleBy;
+        private ScreenLock screenLock;
 
         public Host(UiLoop loop, NotificationManager notifications)
         {
@@ -33,26 +41,23 @@ namespace FormsHost
         /// <summary>Released each time the screen was printed: the next command may come.</summary>
         public SemaphoreSlim Ready { get; } = new SemaphoreSlim(0);
 
-        public int ExitCode { get; private set; }
-
         /// <summary>Runs on the UI loop: creates the app, starts it and shows its page.</summary>
         public void Start(Func<Application> createApp)
         {
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, alert) => loop.Enqueue(() => alerts.Add(alert)));
+            // As the Android head does: the pages ask for the orientations they allow.
+            Lock<MainPage>("preventLandScape", ScreenLock.Portrait);
+            Lock<MainPage>("allowLandScapePortrait", ScreenLock.None);
+            Lock<LivePage>("preventLandscape", ScreenLock.Portrait);
+            Lock<LivePage>("preventPortrait", ScreenLock.Landscape);
+            Lock<LivePage>("allowLandScapePortrait", ScreenLock.None);
+            Lock<VideoPage>("allowLandScapePortrait", ScreenLock.None);
+            MessagingCenter.Subscribe<LivePage, bool>(this, "immersiveMode", (page, on) => Console.WriteLine("[host] immersive mode: " + (on ? "on" : "off")));
             loop.AfterWork = Track;
             loop.Idle = CheckSettled;
             settleBy = loop.Now + MaxWait;
-            try
-            {
-                app = createApp();
-                app.SendStart();
-            }
-            catch (Exception e)
-            {
-                Console.Error.WriteLine("[host] the app failed to start: " + e);
-                ExitCode = 1;
-                loop.Stop();
-            }
+            app = createApp();
+            app.SendStart();
         }
 
         /// <summary>The page on top: the top modal page, else MainPage.</summary>
@@ -85,6 +90,7 @@ namespace FormsHost
                 old?.SendDisappearing();
                 Enable(leaf);
                 root.SendAppearing();
+                LayOut(leaf);
             }
             else if (leaf != shownLeaf)
             {
@@ -93,8 +99,36 @@ namespace FormsHost
                 old?.SendDisappearing();
                 Enable(leaf);
                 leaf.SendAppearing();
+                LayOut(leaf);
             }
         }
+
+        /// <summary>The shown page gets the screen's size, so it learns the orientation from its layout.</summary>
+        private static void LayOut(Page page)
+        {
+            var display = DeviceDisplay.MainDisplayInfo;
+            page?.Layout(new Rectangle(0, 0, display.Width / display.Density, display.Height / display.Density));
+        }
+
+        private static bool IsLandscape => DeviceDisplay.MainDisplayInfo.Width > DeviceDisplay.MainDisplayInfo.Height;
+
+        /// <summary>The device is turned: the screen's width and height swap, and the shown page is laid out anew.</summary>
+        private void Turn()
+        {
+            var display = DeviceDisplay.MainDisplayInfo;
+            DeviceDisplay.MainDisplayInfo = new DisplayInfo(display.Height, display.Width, display.Density);
+            Console.WriteLine("[host] the screen turns to " + (IsLandscape ? "landscape" : "portrait"));
+            LayOut(shownLeaf);
+        }
+
+        /// <summary>A locked orientation turns the screen into it at once.</summary>
+        private void Lock<TPage>(string message, ScreenLock value) where TPage : class =>
+            MessagingCenter.Subscribe<TPage>(this, message, page =>
+            {
+                screenLock = value;
+                if (value != ScreenLock.None && (value == ScreenLock.Landscape) != IsLandscape)
+                    Turn();
+            });
 
         // A page sends its alerts only while it (and so its parents) counts as shown on the platform.
         private static void Enable(Page page)
@@ -157,16 +191,7 @@ namespace FormsHost
             var space = line.Trim().IndexOf(' ');
             var verb = (space < 0 ? line.Trim() : line.Trim().Substring(0, space)).ToLowerInvariant();
             var rest = space < 0 ? "" : Unquote(line.Trim().Substring(space + 1).Trim());
-            string error;
-            try
-            {
-                error = Run(verb, rest);
-            }
-            catch (Exception e)
-            {
-                Console.Error.WriteLine($"[host] exception while running '{line.Trim()}': {e}");
-                error = null;
-            }
+            var error = Run(verb, rest);
             if (verb == "quit")
                 return;
             if (error != null)
@@ -199,6 +224,13 @@ namespace FormsHost
                     return refused ?? $"nothing visible matches '{rest}'";
                 case "type":
                     return TypeInto(page, rest);
+                case "swipe":
+                    return Swipe(page, rest);
+                case "rotate":
+                    if (screenLock != ScreenLock.None)
+                        return "refused: the app keeps the screen in " + screenLock.ToString().ToLowerInvariant();
+                    Turn();
+                    return null;
                 case "back":
                     return Back();
                 case "alert":
@@ -228,8 +260,8 @@ namespace FormsHost
                     pull.SetValueFromRenderer(RefreshView.IsRefreshingProperty, true);
                     return null;
                 default:
-                    return "commands: tap <text or #name> | type <entry> <text> | type <slider or #name> <value> | back | alert <button> | "
-                        + "push <PlayVideo|PlayLivestream> <videoId> | refresh | sleep | resume | show | quit";
+                    return "commands: tap <text or #name> | type <entry> <text> | type <slider or #name> <value> | swipe <slide view> [left|right] | "
+                        + "rotate | back | alert <button> | push <PlayVideo|PlayLivestream> <videoId> | refresh | sleep | resume | show | quit";
             }
         }
 
@@ -292,6 +324,23 @@ namespace FormsHost
                 }
             }
             return "nothing reacts to a tap there";
+        }
+
+        /// <summary>
+        /// swipe &lt;slide view: #name or a shown text&gt; [left|right]: a finger moving left shows the next slide,
+        /// moving right the previous one.
+        /// </summary>
+        private static string Swipe(Page page, string rest)
+        {
+            var words = rest.Split(' ');
+            var right = words[words.Length - 1].Equals("right", StringComparison.OrdinalIgnoreCase);
+            if (right || words[words.Length - 1].Equals("left", StringComparison.OrdinalIgnoreCase))
+                rest = Unquote(string.Join(" ", words.Take(words.Length - 1)));
+            foreach (var target in Screen.Find(page, rest, e => true, Screen.TextOf))
+                for (var e = target; e != null; e = e.Parent)
+                    if (e is RadSlideView slideView)
+                        return slideView.Swipe(!right) ? null : "the slide view doesn't move";
+            return $"no visible slide view matches '{rest}'";
         }
 
         /// <summary>

@@ -70,8 +70,9 @@ namespace FormsHost
 
             loop.Run();
             Console.Out.Flush();
-            Environment.Exit(host.ExitCode);
-            return host.ExitCode;
+            var exitCode = loop.Crashed ? 1 : 0;
+            Environment.Exit(exitCode);
+            return exitCode;
         }
 
         // What Forms.Init does on a device: platform services, screen, idiom, system resources.

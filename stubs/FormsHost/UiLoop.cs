@@ -9,8 +9,8 @@ namespace FormsHost
 {
     /// <summary>
     /// The UI thread. Posted work and timer callbacks run here one at a time; an exception from
-    /// any of them (also one rethrown by an async void method) is printed to stderr and the loop
-    /// goes on. Counts the async void handlers still running (OperationStarted/Completed).
+    /// any of them (also one rethrown by an async void method) is printed to stderr and ends the
+    /// loop, as it ends the app on a device. Counts the async void handlers still running (OperationStarted/Completed).
     /// </summary>
     public sealed class UiLoop : SynchronizationContext
     {
@@ -36,6 +36,9 @@ namespace FormsHost
         public TimeSpan LastWork { get; private set; }
 
         public int PendingHandlers => Volatile.Read(ref pendingHandlers);
+
+        /// <summary>An exception reached the loop and ended it.</summary>
+        public bool Crashed { get; private set; }
 
         public bool IsLoopThread => Environment.CurrentManagedThreadId == ThreadId;
 
@@ -155,7 +158,7 @@ namespace FormsHost
                 timers.Add(timer);
         }
 
-        private static void Execute(Action action)
+        private void Execute(Action action)
         {
             try
             {
@@ -164,7 +167,9 @@ namespace FormsHost
             catch (Exception e)
             {
                 Console.Out.Flush();
-                Console.Error.WriteLine("[host] exception on the UI thread: " + e);
+                Console.Error.WriteLine("[host] the app ends: exception on the UI thread: " + e);
+                Crashed = true;
+                Stop();
             }
         }
     }

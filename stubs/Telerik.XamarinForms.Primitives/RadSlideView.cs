@@ -1,7 +1,7 @@
 // Stand-in for Telerik UI for Xamarin (RadSlideView): a Grid holding one slide per item of
 // ItemsSource, all in the same cell (a ContentView, BindingContext = item, holding the ItemTemplate's view); only the slide
-// at SelectedIndex is visible. A swipe is setting SelectedIndex: SlidingToIndex, then the slide
-// changes, then SlidedToIndex, both sent by the presenter. Taps go to the slides' own gesture
+// at SelectedIndex is visible. Setting SelectedIndex moves to that slide: SlidingToIndex, then the
+// slide changes, then SlidedToIndex, both sent by the presenter; RadSlideView.Swipe is the user's swipe. Taps go to the slides' own gesture
 // recognizers, so the slide view has no item tap of its own.
 using System;
 using System.Collections;
@@ -63,7 +63,7 @@ namespace Telerik.XamarinForms.Primitives
             set => SetValue(ItemTemplateProperty, value);
         }
 
-        /// <summary>The shown slide; -1 while there are none. Setting it is a swipe to that slide.</summary>
+        /// <summary>The shown slide; -1 while there are none. Setting it moves to that slide.</summary>
         public int SelectedIndex
         {
             get => (int)GetValue(SelectedIndexProperty);
@@ -159,5 +159,20 @@ namespace Telerik.XamarinForms.Primitives
         }
 
         internal override bool WrapsAround => IsInfiniteScrollingEnabled;
+
+        /// <summary>
+        /// The user's swipe: to the next slide, or the previous one; past the ends only with infinite
+        /// scrolling. False when the slide view doesn't move.
+        /// </summary>
+        public bool Swipe(bool toNext)
+        {
+            var before = SelectedIndex;
+            if (IsSwipingEnabled)
+            {
+                SelectedIndex = before + (toNext ? 1 : -1);
+            }
+
+            return SelectedIndex != before;
+        }
     }
 }

@@ -89,10 +89,11 @@ namespace MelmeVex.Tests
 
         public bool Ended(int seconds = 20) => process.WaitForExit(seconds * 1000);
 
+        /// <summary>Quits the app; true when it ended without a crash.</summary>
         public bool Quit(int seconds = 20)
         {
             process.StandardInput.WriteLine("quit");
-            return Ended(seconds);
+            return Ended(seconds) && process.ExitCode == 0;
         }
 
         public void Dispose()

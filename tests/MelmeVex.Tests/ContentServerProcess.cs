@@ -39,7 +39,8 @@ namespace MelmeVex.Tests
 
         public void Dispose()
         {
-            process.Kill();
+            if (!process.HasExited)
+                process.Kill();
             process.WaitForExit();
         }
     }

@@ -22,5 +22,24 @@ namespace MelmeVex.Tests
                 Assert.True(app.Quit());
             }
         }
+
+        [Fact]
+        public void SwipeShowsTheNextHeroSlideWhosePlayImageOpensItsVideo()
+        {
+            using (var server = new ContentServerProcess())
+            using (var app = new AppSession(server.Port, AppSession.NewDataHome()))
+            {
+                app.WaitFor("Festival highlights");
+                // The phone's home page keeps the screen in portrait.
+                app.Do("rotate", "refused");
+                var slide = app.Do("swipe \"Launch event\"", "video-play-large-2x.png");
+                Assert.DoesNotContain("\"Launch event\"", slide);
+                Assert.Contains("\"3:25\"", slide);
+
+                Assert.Contains("/media/v1001/", app.Do("tap video-play-large-2x.png", "[video Playing"));
+                Assert.Contains("== MainPage", app.Do("back", "Festival highlights"));
+                Assert.True(app.Quit());
+            }
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace MelmeVex.Tests
         }
 
         [Fact]
-        public void ChannelsListTheirTilesAndATileOpensItsVideoAgainAfterComingBack()
+        public void ChannelsListTheirTilesATileOpensItsVideoAgainTheLogoLeadsHomeAndRefreshAsksTheServer()
         {
             using (var server = new ContentServerProcess())
             using (var app = new AppSession(server.Port, AppSession.NewDataHome()))
@@ -25,12 +25,16 @@ namespace MelmeVex.Tests
                 var channels = Open(app, "Channels", "Festival highlights");
                 Assert.Contains("(stack: MainPage > ChannelsPage)", channels);
                 Assert.Contains("\"Training camp\"", channels);
-                app.Do("refresh", "ChannelsPage");
-                Assert.Contains("\"Training camp\"", app.Poll("Training camp", absent: "(refreshing)"));
 
                 Assert.Contains("/media/v2002/", app.Do("tap City marathon", "[video Playing"));
                 app.Do("back", "ChannelsPage");
                 Assert.Contains("/media/v3003/", app.Do("tap Festival highlights", "[video Playing"));
+                Assert.DoesNotContain("(stack:", app.Do("tap symenix_logo.png", "== MainPage"));
+
+                // The channels are cached; a pull to refresh reads them from the server, which is gone.
+                Open(app, "Channels", "Festival highlights");
+                server.Dispose();
+                Assert.Contains("INTERNET CONNECTION LOST", app.Do("refresh", "!! alert"));
             }
         }
 

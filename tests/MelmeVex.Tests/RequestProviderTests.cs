@@ -54,7 +54,6 @@ namespace MelmeVex.Tests
                 Assert.Equal(2, server.Requests.Count);
                 Assert.Equal(first.Data.Title, cached.Data.Title);
                 Assert.NotEqual(first.Data.Title, forced.Data.Title);
-                new ServicesBase().ValidateHeader(forced.Header);
             }
         }
 

@@ -15,7 +15,7 @@ namespace MelmeVex.Tests
         }
 
         [Fact]
-        public void SwitchesKeepTheirValuesAcrossARestartAndAnalyticsStopWhenOff()
+        public void SwitchesKeepTheirValuesAcrossARestartAndAnalyticsFollowTheUsageSwitch()
         {
             var dataHome = AppSession.NewDataHome();
             using (var server = new ContentServerProcess())
@@ -36,9 +36,14 @@ namespace MelmeVex.Tests
                     var settings = OpenSettings(app);
                     Assert.Contains("Switch \"Usage Statistics\": off", settings);
                     Assert.Contains("Switch \"Send crash reports\": off", settings);
+                    // Switched on at run time, the statistics count the run as from a start.
+                    app.Do("tap Usage Statistics", "SettingsPage");
+                    app.Do("sleep", "SettingsPage");
+                    app.Do("resume", "SettingsPage");
                     Assert.True(app.Quit());
                 }
-                Assert.Single(server.Output, line => line.StartsWith("analytics: ApplicationOpen"));
+                Assert.Equal(2, server.Output.FindAll(line => line.StartsWith("analytics: ApplicationOpen")).Count);
+                Assert.Single(server.Output, line => line.StartsWith("analytics: ApplicationClose"));
                 Assert.DoesNotContain(server.Output, line => line.StartsWith("analytics: ItemShow"));
             }
         }

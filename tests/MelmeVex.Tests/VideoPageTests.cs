@@ -47,19 +47,22 @@ namespace MelmeVex.Tests
         }
 
         [Fact]
-        public void HeartMakesTheVideoAFavouriteThatIsShownSetOnTheNextVisit()
+        public void TurnedPhoneShowsTheFullScreenWhoseHeartMakesTheVideoAFavourite()
         {
             using (var server = new ContentServerProcess())
-            using (var app = new AppSession(server.Port, AppSession.NewDataHome(), "--tablet"))
+            using (var app = new AppSession(server.Port, AppSession.NewDataHome()))
             {
                 app.WaitFor("Festival highlights");
-                app.Do("tap The new series", "favorites_inactive");
+                app.Do("tap City marathon", "[video Playing");
+                Assert.DoesNotContain("Runners at dawn", app.Do("rotate", "favorites_inactive"));
                 app.Do("tap video_controls/favorites_inactive.png", "favorites_active");
+                Assert.DoesNotContain("favorites_", app.Do("rotate", "Runners at dawn"));
+
                 app.Do("back", "Festival highlights");
-                Assert.Contains("favorites_active", app.Do("tap The new series", "Background report"));
-                app.Do("tap video_controls/favorites_active.png", "favorites_inactive");
-                app.Do("back", "Festival highlights");
-                Assert.Contains("favorites_inactive", app.Do("tap The new series", "Background report"));
+                app.Do("tap menu_icon.png", "close_side_menu.png");
+                app.Do("tap Favourites", "FavoritesPage");
+                Assert.Contains("\"City marathon\"", app.Poll("City marathon"));
+                Assert.True(app.Quit());
             }
         }
     }

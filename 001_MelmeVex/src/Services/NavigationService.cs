@@ -184,7 +184,7 @@ namespace MelmeVex.Services
         /// <summary>
         /// The root page can't be removed, so going back needs a second page on the stack.
         /// </summary>
-        public bool CanGoBack => Navigation != null && Navigation.NavigationStack.Count > 1;
+        public bool CanGoBack => Navigation.NavigationStack.Count > 1;
 
         public event PropertyChangedEventHandler CanGoBackChanged;
 
@@ -231,22 +231,13 @@ namespace MelmeVex.Services
         }
 
         /// <summary>
-        /// A ViewModelBase&lt;TParameter&gt; gets the parameter directly. Another view model gets it
-        /// through the Init whose parameter type accepts the value (a ModelMenuItem that is a
-        /// CustomVideoMenuItem); without one, the parameterless Init runs.
+        /// A ViewModelBase&lt;TParameter&gt; gets the parameter; another view model runs its
+        /// parameterless Init.
         /// </summary>
         static void Init<TParameter>(ViewModelBase viewModel, TParameter parameter)
         {
             if (viewModel is ViewModelBase<TParameter> typedViewModel)
-            {
                 typedViewModel.Init(parameter);
-                return;
-            }
-
-            var init = viewModel.GetType().GetMethods().FirstOrDefault(m => m.Name == nameof(ViewModelBase.Init)
-                && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(parameter));
-            if (init != null)
-                init.Invoke(viewModel, new object[] { parameter });
             else
                 viewModel.Init();
         }

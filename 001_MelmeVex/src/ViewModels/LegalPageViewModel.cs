@@ -44,7 +44,8 @@ namespace MelmeVex.ViewModels
         {
             // A null item (the page appearing) skips loading and keeps the previous item for a
             // retry.
-            this.item = item ?? this.item;
+            if (item == null) return;
+            this.item = item;
             if (item != null) {
                 LoadEntries();      
             }

@@ -62,7 +62,6 @@ namespace MelmeVex.ViewModels
                 return;
 
             MenuItem = item;
-            if (item.Code == "Deeplink") FromDeeplink = true;
 
             LoadEntries();
         }

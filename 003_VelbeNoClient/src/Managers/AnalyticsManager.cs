@@ -51,6 +51,11 @@ namespace VelbeNo.Client.Managers
         {
             Preferences.Set("IsAnalyticsEnabled", enabled);
             IsAnalyticsEnabled = enabled;
+            // Switched on at run time, the run time counts from now, as it does from a start.
+            if (enabled && appRunTimer?.IsRunning != true)
+            {
+                appRunTimer = Stopwatch.StartNew();
+            }
         }
 
         /// <summary>
@@ -86,8 +91,7 @@ namespace VelbeNo.Client.Managers
         {
             if (IsAnalyticsEnabled)
             {
-                // Requires ApplicationOpen to have run while analytics was enabled, because the
-                // stopwatch is created there.
+                // The stopwatch was started by ApplicationOpen or by switching analytics on.
                 appRunTimer.Stop();
                 var timespan = appRunTimer.Elapsed;
                 try

@@ -414,18 +414,17 @@ namespace MelmeVex.Views.ContentPages.Menu
             {
                 CloseSideMenu();
             }
-            // As on back, the home entry is selected again, so the page left stays reachable.
+            // As on back, the home entry is selected again, so the page left stays reachable; a
+            // video page's menu selects it on the side menu that all pages share.
+            SideMenuItem = SideMenuItem ?? AppNavigationService.Instance.SideMenu;
             if (SideMenuItem != null)
                 ResetSideMenuSelection();
-            // Pops every page above the root; the pops are not awaited, so they are all started at
-            // once. With only the root on the stack, the root MainPage scrolls to top instead.
+            // Pops every page above the root. With only the root on the stack, the root MainPage
+            // scrolls to top instead.
             int count = Navigation.NavigationStack.Count;
             if (count > 1)
             {
-                for (var i = 1; i < count; i++)
-                {
-                    Navigation.PopAsync();
-                }
+                Navigation.PopToRootAsync();
             }
             else
             {

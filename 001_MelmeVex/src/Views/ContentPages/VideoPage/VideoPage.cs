@@ -118,13 +118,12 @@ namespace MelmeVex.Views.ContentPages.VideoPage
         }
 
         /// <summary>
-        /// The screen stays on while the page shows; a video page left below switches it off when
-        /// it disappears, after this page's contents switched it on.
+        /// The page turns with the device (the home page may have locked it to portrait).
         /// </summary>
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            DependencyService.Get<IScreenManager>().KeepScreenOn(true);
+            MessagingCenter.Send(this, "allowLandScapePortrait");
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 namespace VelbeNo.Client.Shared.Data.Types
 {
     /// <summary>
-    /// Live members sit at 7 and 8, after the on-demand kinds; keep numbers fixed when adding.
+    /// Live members sit at 7 to 10, after the on-demand kinds; keep numbers fixed when adding.
     /// </summary>
     public enum EncodingType
     {

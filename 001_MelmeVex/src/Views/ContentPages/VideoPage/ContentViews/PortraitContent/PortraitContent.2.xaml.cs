@@ -466,7 +466,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
             var busyIndicator = new ActivityIndicator();
             busyIndicator.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBusy"));
             busyIndicator.SetBinding(ActivityIndicator.IsRunningProperty, new Binding("IsBusy"));
-            busyIndicator.SetDynamicResource(ActivityIndicator.ColorProperty, "WhiteColor");
+            busyIndicator.Color = (Color)AppResource("WhiteColor");
             busyIndicator.Scale = 1;
             busyIndicator.VerticalOptions = LayoutOptions.Center;
             busyIndicator.HorizontalOptions = LayoutOptions.Center;
