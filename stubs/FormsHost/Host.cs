@@ -207,7 +207,7 @@ namespace FormsHost
         private string Run(string verb, string rest)
         {
             var page = shownLeaf;
-            if ((verb == "tap" || verb == "type") && alerts.Count > 0)
+            if ((verb == "tap" || verb == "type" || verb == "swipe") && alerts.Count > 0)
                 return "an alert is open: answer it (alert <button>) or cancel it (back)";
             switch (verb)
             {
