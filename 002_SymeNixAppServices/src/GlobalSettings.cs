@@ -35,6 +35,12 @@ namespace SymeNix.AppServices
             private set;
         }
 
+        /// <summary>
+        /// The location service that Init asks for the nation. It is static because Init runs in the
+        /// App's constructor, before anything can reach the instance.
+        /// </summary>
+        public static string LocationServiceUrl { get; set; } = "https://locations.example/Api/Locations";
+
         public GlobalSettings()
         {
             Instance = this;
@@ -137,7 +143,7 @@ namespace SymeNix.AppServices
             StreamReader reader = null;
             try
             {
-                var httpWebRequest = (HttpWebRequest)WebRequest.Create("https://locations.example/Api/Locations");
+                var httpWebRequest = (HttpWebRequest)WebRequest.Create(LocationServiceUrl);
                 httpWebRequest.Method = "GET";
                 response = httpWebRequest.GetResponse();
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text.RegularExpressions;
 using System.Web;
 using Newtonsoft.Json.Linq;
@@ -34,6 +35,7 @@ namespace ContentServer
         readonly Dictionary<string, JObject> channels = new Dictionary<string, JObject>(StringComparer.OrdinalIgnoreCase);
         readonly Dictionary<string, JObject> articles = new Dictionary<string, JObject>(StringComparer.OrdinalIgnoreCase);
         readonly JObject appStart;
+        readonly JArray locations;
         readonly DateTimeOffset eventStart;
 
         public Catalog(string dataFolder, DateTimeOffset eventStart)
@@ -51,9 +53,31 @@ namespace ContentServer
             foreach (var article in Read(Path.Combine(dataFolder, "articles.json")).Properties())
                 articles[article.Name] = (JObject)article.Value;
             appStart = Read(Path.Combine(dataFolder, "appstart.json"));
+            locations = Read<JArray>(dataFolder, "locations.json");
         }
 
         public bool IsLive => DateTimeOffset.UtcNow >= eventStart;
+
+        /// <summary>
+        /// The location of the first table entry whose "Network" (address/prefix length) holds the
+        /// address, without that key; an empty location, with no country, when no entry holds it.
+        /// </summary>
+        public JObject Location(IPAddress address)
+        {
+            byte[] bytes = (address.IsIPv4MappedToIPv6 ? address.MapToIPv4() : address).GetAddressBytes();
+            foreach (JObject entry in locations)
+            {
+                string[] network = ((string)entry["Network"]).Split('/');
+                byte[] prefix = IPAddress.Parse(network[0]).GetAddressBytes();
+                if (prefix.Length == bytes.Length && Enumerable.Range(0, int.Parse(network[1])).All(bit => ((prefix[bit / 8] ^ bytes[bit / 8]) & (0x80 >> bit % 8)) == 0))
+                {
+                    var location = (JObject)entry.DeepClone();
+                    location.Remove("Network");
+                    return location;
+                }
+            }
+            return new JObject();
+        }
 
         static JObject Read(string file) => JObject.Parse(File.ReadAllText(file));
 

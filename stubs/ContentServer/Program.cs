@@ -1,5 +1,6 @@
 // Stand-in for the content server (Mobile_V6 API): HTTP on 127.0.0.1, serving the app's pages, channels, videos,
-// favourites, search, articles, start settings and live event, and printing the analytics events it gets.
+// favourites, search, articles, start settings and live event, and printing the analytics events it gets;
+// it also stands in for the location service, looking the caller's address up in Data/locations.json.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -18,14 +19,14 @@ namespace ContentServer
     /// Usage: ContentServer [--port 5080] [--event-in 120]
     /// --port: loopback port to listen on; --event-in: seconds from server start to the live event start.
     /// Answers GET/POST /{folder}/Api/{app}/{client}/{country}/{Controller}/{Action}?query in the
-    /// ServiceResult envelope. Runs until killed.
+    /// ServiceResult envelope, and GET /Api/Locations as plain JSON. Runs until killed.
     /// </summary>
     public static class Program
     {
         /// <summary>
         /// Query keys of an analytics call that are printed, in the order the app's request builder adds them.
         /// </summary>
-        static readonly string[] AnalyticsKeys = { "AnaTitle", "Id", "ChannelId", "AnaDefLength", "AnaLength", "AnaPlaytime", "OptStr1", "OptStr2" };
+        static readonly string[] AnalyticsKeys = { "AnaTitle", "Id", "ChannelId", "AnaDefLength", "AnaLength", "AnaPlaytime", "OptStr1", "OptStr2", "Nation" };
 
         static Catalog catalog;
 
@@ -127,6 +128,9 @@ namespace ContentServer
             string[] segments = request.Url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToArray();
             int api = Array.FindIndex(segments, s => s.Equals("Api", StringComparison.OrdinalIgnoreCase));
             string[] rest = api < 0 ? new string[0] : segments.Skip(api + 1).ToArray();
+
+            if (rest.Length == 1 && rest[0].Equals("Locations", StringComparison.OrdinalIgnoreCase))
+                return catalog.Location(request.RemoteEndPoint.Address);
 
             if (rest.Length < 5)
             {

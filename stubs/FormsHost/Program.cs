@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Threading;
 using MelmeVex;
 using MelmeVex.Interfaces;
+using SymeNix.AppServices;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -47,6 +48,9 @@ namespace FormsHost
             var notifications = new NotificationManager();
             SetUpForms(loop, tablet, notifications);
 
+            // The location lookup runs in the App's constructor, before the platform module loads.
+            if (serverUri != null)
+                GlobalSettings.LocationServiceUrl = new Uri(serverUri, "/Api/Locations").ToString();
             var host = new Host(loop, notifications);
             loop.Enqueue(() => host.Start(() => new App(new PlatformModule(serverUri))));
             var reader = new Thread(() =>

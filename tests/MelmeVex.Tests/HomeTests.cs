@@ -20,6 +20,8 @@ namespace MelmeVex.Tests
 
                 Assert.DoesNotContain("- \"Channels\"", app.Do("tap close_side_menu.png", "menu_icon.png"));
                 Assert.True(app.Quit());
+                // The nation found for loopback in the location table, not the fallback "DE".
+                Assert.Contains(server.Output, line => line.StartsWith("analytics: ApplicationOpen") && line.EndsWith(" Nation=AT"));
             }
         }
 
