@@ -64,7 +64,7 @@ namespace ContentServer
         /// </summary>
         public JObject Location(IPAddress address)
         {
-            byte[] bytes = (address.IsIPv4MappedToIPv6 ? address.MapToIPv4() : address).GetAddressBytes();
+            byte[] bytes = address.GetAddressBytes();
             foreach (JObject entry in locations)
             {
                 string[] network = ((string)entry["Network"]).Split('/');
