@@ -27,6 +27,20 @@ namespace MelmeVex.Tests
             }
         }
 
+        [Fact]
+        public void CountdownEndingWithTheServerGoneLeavesTheAppRunning()
+        {
+            using (var server = new ContentServerProcess(eventInSeconds: 4))
+            using (var app = new AppSession(server.Port, AppSession.NewDataHome()))
+            {
+                app.Poll("\"Sekunden\"");
+                server.Dispose();
+                // The hero stage reload at the end of the countdown fails.
+                System.Threading.Thread.Sleep(7000);
+                Assert.True(app.Quit());
+            }
+        }
+
         /// <summary>The last of the four countdown values (days, hours, minutes, seconds).</summary>
         private static int Seconds(string page) =>
             int.Parse(Regex.Match(page, "\"(\\d+)\"\\s+\"Tage\"").Groups[1].Value);

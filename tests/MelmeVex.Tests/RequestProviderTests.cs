@@ -1,8 +1,10 @@
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
+using SymeNix.AppServices.Services;
 using VelbeNo.Client.Exceptions;
 using VelbeNo.Client.Models;
+using VelbeNo.Client.Models.Interfaces;
 using VelbeNo.Client.Services;
 using VelbeNo.Client.Services.RequestProviders;
 using VelbeNo.Client.Services.Settings;
@@ -51,6 +53,8 @@ namespace MelmeVex.Tests
 
                 Assert.StartsWith("/Mobile_V6/Api/MelmeVex/AndroidPhone/EN-US/Page/OpenPage?ChannelId=Home_", server.Requests[0]);
                 Assert.Contains("&Resolution=1080x1920", server.Requests[0]);
+                // A link whose query follows the action without a slash asks the same endpoint.
+                Assert.Equal(uri, new RequestBuilder("Api/MelmeVex/AndroidTablet/DE-DE/Page/OpenPage?ChannelId=Home_" + server.Port).GetUri());
                 Assert.Equal(2, server.Requests.Count);
                 Assert.Equal(first.Data.Title, cached.Data.Title);
                 Assert.NotEqual(first.Data.Title, forced.Data.Title);
@@ -72,6 +76,10 @@ namespace MelmeVex.Tests
                     var missing = await provider.GetWithCacheAsync<ServiceResult<ModelPage>>(uri + "&x=1");
                     Assert.Equal(online.Data.Title, offline.Data.Title);
                     Assert.Null(missing);
+                    // With nothing cached the article loaders give null, as the other loaders do.
+                    var articleLink = "Api/MelmeVex/AndroidPhone/EN-US/Article/ArticlePage/?Id=Offline_" + server.Port;
+                    Assert.Null(await new ArticleService().OpenArticlePageAsync(articleLink));
+                    Assert.Null(await new ArticleService().ArticleDetailsAsync(articleLink));
                     Assert.Single(server.Requests);
                 }
                 finally
@@ -90,6 +98,22 @@ namespace MelmeVex.Tests
                 var error = Assert.Throws<ServiceException>(() => new ServicesBase().ValidateHeader(result.Header));
                 Assert.Equal(1001, (int)error.Code);
                 Assert.Equal("Failed", error.ServerMessage.Title);
+            }
+        }
+
+        [Fact]
+        public async Task NullCommandsNullItemsAndZoneDataAreRead()
+        {
+            using (Serve("{\"Header\":{\"Error\":{\"Code\":0}},\"Data\":{\"Title\":\"T\",\"Command\":null,\"Menus\":[null]}}"))
+            {
+                var page = await new ServiceProvider().GetAsync<ServiceResult<ModelPage>>(PageUri("Nulls"));
+                Assert.Null(page.Data.Command);
+                Assert.Equal(new IModelMenu[] { null }, page.Data.Menus);
+            }
+            using (Serve("{\"Header\":{\"Error\":{\"Code\":0}},\"Data\":{\"ZoneModule\":{\"Type\":\"Parallel\",\"Zones\":[{\"Name\":\"z\",\"Data\":{\"ClassName\":\"Unknown\"}}]}}}"))
+            {
+                var start = await new ServiceProvider().GetAsync<ServiceResult<AppStartContent>>(PageUri("Zones"));
+                Assert.Equal("z", start.Data.ZoneModule.Zones[0].Name);
             }
         }
 

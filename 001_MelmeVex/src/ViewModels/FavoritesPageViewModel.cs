@@ -70,6 +70,8 @@ namespace MelmeVex.ViewModels
         public async void LoadEntries()
         {
             IsBusy = true;
+            // Set when the user picks retry: the new load clears IsBusy itself.
+            bool retrying = false;
             try
             {
                 // A command that is not an OpenPageCommand gives null here, and the next line
@@ -99,11 +101,13 @@ namespace MelmeVex.ViewModels
                     return;
                 }
 
+                retrying = true;
                 LoadEntries();
             }
             finally 
             { 
-                IsBusy = false; 
+                if (!retrying)
+                    IsBusy = false; 
             }
         }
         /// <summary>
@@ -112,6 +116,7 @@ namespace MelmeVex.ViewModels
         /// </summary>
         public async void ReloadFavorites()
         {
+            bool retrying = false;
             try
             {
                 // A missing or empty provider URL leaves the current list and HasFavorites
@@ -149,11 +154,13 @@ namespace MelmeVex.ViewModels
                 }
 
                 // Retry reloads the page definition as well, not just the favourites.
+                retrying = true;
                 LoadEntries();
             }
             finally 
             { 
-                IsBusy = false; 
+                if (!retrying)
+                    IsBusy = false; 
             }
         }
 

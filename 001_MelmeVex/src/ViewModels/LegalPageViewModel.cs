@@ -69,9 +69,9 @@ namespace MelmeVex.ViewModels
                     {
                         string url = Page.DefaultDataProvider.Url.TrimStart('/');
                         ValviviaArticleContent article = await ArticleService.ArticleDetailsAsync(url, false);
-                        // Only a null list is checked; an empty ContentItems, Areas or Elements
+                        // No article or no content item shows nothing; an empty Areas or Elements
                         // list throws into the catch.
-                        if (article.ContentItems != null)
+                        if (article?.ContentItems?.Count > 0)
                         {
                             ArticleContentItem = article.ContentItems[0] as ValviviaArticleContentItem;
                             ArticleSubtitle = ArticleContentItem.Subtitle;

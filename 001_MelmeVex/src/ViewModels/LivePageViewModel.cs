@@ -59,12 +59,12 @@ namespace MelmeVex.ViewModels
 
         async void LoadEntries()
         {
-            IsBusy = true;
-            // IsBusy is already true here; if the link is null, nothing below clears it.
             Client.Commands.OpenPageCommand itmCommand = item.Command as Client.Commands.OpenPageCommand;
 
+            // Busy only while a page is loaded; the finally below clears it.
             if (itmCommand.DataProviderLink != null)
             {
+                IsBusy = true;
                 try
                 {
                     string providerUrl = itmCommand.DataProviderLink.Url.TrimStart('/');

@@ -205,19 +205,25 @@ namespace MelmeVex.ViewModels
             }
 
             // The collection is cleared before the reload, so the union below only adds the newly
-            // loaded items, and the stage stays empty if the load throws.
+            // loaded items, and the stage stays empty if the load throws; the failure is reported.
             HeroStageItems.Clear();
 
             // A null appStartSetting leaves the stage empty; LiveEventSettings and its URL are
             // expected to be set whenever it is not.
             if (appStartSetting != null)
             {
-                string url =  appStartSetting.LiveEventSettings.HeroStageServiceUrl.Url.TrimStart('/');
-                CustomVideoMenuItem page = await PageService.LoadHeroStageAsync(url, true);
-                // Union drops duplicate items, and assigning a new collection raises
-                // HeroStageItems' change notification instead of per-item events.
-                HeroStageItems = new ObservableCollection<ModelMenuItem>(page.MenuItemsCast<ModelMenuItem>().Union(HeroStageItems));
-                
+                try
+                {
+                    string url =  appStartSetting.LiveEventSettings.HeroStageServiceUrl.Url.TrimStart('/');
+                    CustomVideoMenuItem page = await PageService.LoadHeroStageAsync(url, true);
+                    // Union drops duplicate items, and assigning a new collection raises
+                    // HeroStageItems' change notification instead of per-item events.
+                    HeroStageItems = new ObservableCollection<ModelMenuItem>(page.MenuItemsCast<ModelMenuItem>().Union(HeroStageItems));
+                }
+                catch (Exception e)
+                {
+                    Crashes.TrackError(e);
+                }
             }
         }
         void LiveEventCounter()
@@ -229,14 +235,13 @@ namespace MelmeVex.ViewModels
             // then keeps its previous value.
             if (sec < uTime)
             {
-                ShowCountdown = true;
-                // A timer is started for every matching EventItem, so duplicate items with the
-                // same code each run their own countdown and each trigger UpdateHeroStage at the
-                // end.
+                // One timer is started, for the first matching EventItem; the countdown shows only
+                // while it runs, so without a matching item a later check tries again.
                 foreach (ModelMenuItem m in HeroStageItems)
                 {
                     if (m.View.Name == "EventItem" && m.Code == appStartSetting.PromoSettings.Code)
                     {
+                        ShowCountdown = true;
                         //Set Live Event Countdown
                         //Startet nur, wenn HeroStage gesetzt
                         var countDownTime = uTime - sec;
@@ -278,6 +283,7 @@ namespace MelmeVex.ViewModels
                                 return false;
                             }
                         });
+                        break;
                     }
                 }
             }

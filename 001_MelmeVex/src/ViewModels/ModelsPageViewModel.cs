@@ -186,8 +186,8 @@ namespace MelmeVex.ViewModels
         /// </summary>
         private async void LoadEntries()
         {
-            // IsBusy is not cleared in this method. ChannelList_LoadData clears it in its finally
-            // block.
+            // ChannelList_LoadData clears IsBusy in its finally block; without models it is
+            // cleared here.
             IsBusy = true;
             try
             {
@@ -208,13 +208,13 @@ namespace MelmeVex.ViewModels
                 }
 
                 // The match on the view name "ModelList" is ordinal and case-sensitive. Only the
-                // first matching menu item supplies the models.
-                var menuModels = PageMenu.MenuItemsCast<ModelMenuItem>().Where(menu => menu.View.Name.ToString().Equals("ModelList")).FirstOrDefault();
+                // first matching menu item supplies the models; without one the list is empty.
+                var menuModels = PageMenu?.MenuItemsCast<ModelMenuItem>().Where(menu => menu.View.Name.ToString().Equals("ModelList")).FirstOrDefault();
 
 
                 var modelList = new ObservableCollection<ModelListItem>();
 
-                foreach (var item in menuModels?.MenuItemsCast<ModelMenuItem>())
+                foreach (var item in menuModels?.MenuItemsCast<ModelMenuItem>() ?? Enumerable.Empty<ModelMenuItem>())
                 {
                     // Each child's command must be a LoadDataCommand. Any other command type
                     // throws an InvalidCastException, which goes to the catch below.
@@ -234,6 +234,9 @@ namespace MelmeVex.ViewModels
                 // become null.
                 SelectedModelTitle = ModelList.FirstOrDefault()?.ModelTitle;
                 SelectedModelDataProviderLink = ModelList.FirstOrDefault()?.DataProviderLink;
+
+                if (modelList.Count == 0)
+                    IsBusy = false;
             }
             catch (Exception e)
             {

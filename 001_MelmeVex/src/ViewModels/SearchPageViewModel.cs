@@ -153,7 +153,7 @@ namespace MelmeVex.ViewModels
             this.item = item;
 
             // LoadEntries is async void. A search started before Page is loaded reads Page while
-            // it is still unset.
+            // it is still unset and shows the error dialog.
             LoadEntries();
         }
 
@@ -162,11 +162,12 @@ namespace MelmeVex.ViewModels
         /// </summary>
         private async void LoadEntries()
         {
-            IsBusy = true;
             var data = item.Command as OpenPageCommand;
 
+            // Busy only while a page is loaded; the finally below clears it.
             if (data.DataProviderLink != null)
             {
+                IsBusy = true;
                 try
                 {
                     // TrimStart removes all leading slashes, e.g. "/search" becomes "search".
@@ -186,8 +187,6 @@ namespace MelmeVex.ViewModels
                 }
                 finally
                 {
-                    // The busy state is cleared only on the path that has a link. When there is no
-                    // link, IsBusy stays true.
                     IsBusy = false;
                 }
             }
@@ -200,11 +199,11 @@ namespace MelmeVex.ViewModels
         private async void SearchEntries(string searchText)
         {
             IsBusy = true;
-            // This reads Page, which LoadEntries sets. The read is outside the try block, so its
-            // exceptions are not caught here.
-            var providerLink = Page.DefaultDataProvider.Url.TrimStart('/');
             try
             {
+                // This reads Page, which LoadEntries sets; before it is loaded the read fails
+                // into the catch below.
+                var providerLink = Page.DefaultDataProvider.Url.TrimStart('/');
                 // An empty search text clears the heading and the results instead of querying the
                 // service.
                 if (searchText != "")

@@ -127,17 +127,15 @@ namespace MelmeVex.Views
         }
 
         /// <summary>
-        /// This assumes that child i of rootViews matches menu item i and that every section has
-        /// the height of the target section. The offset is i * height, so a matching Id at index 2
-        /// with a 300-high child scrolls to 600.
+        /// This assumes that child i of rootViews matches menu item i. The offset is the top of
+        /// that child, the heights of the sections above it summed.
         /// </summary>
         public void GoToSection(string section) {
             for (int i = 0; i < ViewModel.HomeMenu.MenuItems.Count; i++)
             {
                 if (ViewModel.HomeMenu.MenuItems[i].Id == section)
                 {
-                    var height = rootViews.Children[i].Height;
-                    scrollView.ScrollToAsync(0, i * height, true);
+                    scrollView.ScrollToAsync(0, rootViews.Children[i].Y, true);
                 }
             }
         }

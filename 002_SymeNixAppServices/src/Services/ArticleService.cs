@@ -15,8 +15,7 @@ namespace SymeNix.AppServices.Services
         }
 
         /// <summary>
-        /// Unlike the other loaders, the header is read without a null check, so a null result
-        /// throws inside the task.
+        /// Returns null when there is no result, as the other loaders do.
         /// </summary>
         public Task<ModelPage> OpenArticlePageAsync(string dataProviderLink, bool forceRefresh = false)
         {
@@ -25,13 +24,14 @@ namespace SymeNix.AppServices.Services
                 string uri = new RequestBuilder(dataProviderLink).GetUri();
 
                 ServiceResult<ModelPage> result = await serviceProvider.GetWithCacheAsync<ServiceResult<ModelPage>>(uri, forceRefresh);
-                ValidateHeader(result.Header);
+                if (result != null)
+                    ValidateHeader(result.Header);
                 return result?.Data;
             });
         }
 
         /// <summary>
-        /// Same as OpenArticlePageAsync: a null result throws when the header is read.
+        /// Same as OpenArticlePageAsync: null when there is no result.
         /// </summary>
         public Task<ValviviaArticleContent> ArticleDetailsAsync(string dataProviderLink, bool forceRefresh = false)
         {
@@ -40,7 +40,8 @@ namespace SymeNix.AppServices.Services
                 string uri = new RequestBuilder(dataProviderLink).GetUri();
 
                 ServiceResult<ValviviaArticleContent> result = await serviceProvider.GetWithCacheAsync<ServiceResult<ValviviaArticleContent>>(uri, forceRefresh);
-                ValidateHeader(result.Header);
+                if (result != null)
+                    ValidateHeader(result.Header);
                 return result?.Data;
             });
         }

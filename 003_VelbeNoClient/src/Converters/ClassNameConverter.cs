@@ -38,6 +38,9 @@ namespace VelbeNo.Client.Converters
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+                return null;
+
             var jo = JObject.Load(reader);
             // A missing or empty ClassName, or one that was never registered, yields null instead
             // of an error.

@@ -39,6 +39,9 @@ namespace VelbeNo.Client.Converters
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+                return null;
+
             var jo = JObject.Load(reader);
             // "Name" matches AbstractCommand.Name, which drops the "Command" suffix from the class
             // name.

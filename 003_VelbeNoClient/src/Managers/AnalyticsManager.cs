@@ -317,8 +317,13 @@ namespace VelbeNo.Client.Managers
         {
             if (IsAnalyticsEnabled)
             {
-                // Requires an earlier SecondScreenConnect while analytics was enabled, because the
-                // stopwatch is created there.
+                // Without an earlier logged connect, e.g. analytics switched on after connecting,
+                // the stopwatch is created here and the connection counts 0 s.
+                if (secondScreenConnectedTimer == null)
+                {
+                    secondScreenConnectedTimer = new Stopwatch();
+                }
+
                 secondScreenConnectedTimer.Stop();
                 var timespan = secondScreenConnectedTimer.Elapsed;
                 try
@@ -333,7 +338,8 @@ namespace VelbeNo.Client.Managers
             }
         }
         /// <summary>
-        /// Created lazily in SecondScreenConnect and reset on every disconnect.
+        /// Created lazily in SecondScreenConnect (or SecondScreenDisconnect) and reset on every
+        /// disconnect.
         /// </summary>
         private Stopwatch secondScreenConnectedTimer;
 

@@ -13,8 +13,8 @@ namespace VelbeNo.Client.Models
     public class BaseLink
 	{
 		/// <summary>
-		/// Values are stored raw. The getters URL-decode on read, and ToQueryString encodes on
-		/// write.
+		/// Values are stored raw (ParseQueryString decodes them once). The getters return them as
+		/// they are, and ToQueryString encodes on write.
 		/// </summary>
 		protected Dictionary<string, string> queryCollection;
 
@@ -65,8 +65,7 @@ namespace VelbeNo.Client.Models
 		{
 			get { return GetValueStr(this.queryCollection, LinkParameters.ChannelUnid); }
 
-			// Setting null throws NullReferenceException because of ToString().
-			set { this.queryCollection[LinkParameters.ChannelUnid] = value.ToString(); }
+			set { this.queryCollection[LinkParameters.ChannelUnid] = value; }
 		}
 
 		public string ChannelName
@@ -110,7 +109,7 @@ namespace VelbeNo.Client.Models
 					return;
 				}
 
-				this.queryCollection[LinkParameters.ChannelDateTime] = ((DateTime)value).ToString("yyyyMMddHHmmss");
+				this.queryCollection[LinkParameters.ChannelDateTime] = ((DateTime)value).ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
 			}
 		}
 
@@ -234,8 +233,7 @@ namespace VelbeNo.Client.Models
 		public string AnalyticsEvent
 		{
 			get { return GetValueStr(this.queryCollection, LinkParameters.AnalyticsEvent); }
-			// value.ToString() throws when value is null.
-			set { this.queryCollection[LinkParameters.AnalyticsEvent] = value.ToString(); }
+			set { this.queryCollection[LinkParameters.AnalyticsEvent] = value; }
 		}
 
 		public int AnalyticsFirstAppStart
@@ -279,7 +277,7 @@ namespace VelbeNo.Client.Models
 		public string CSRef
 		{
 			get { return GetValueStr(this.queryCollection, LinkParameters.CSRef); }
-			set { this.queryCollection[LinkParameters.CSRef] = value.ToString(); }
+			set { this.queryCollection[LinkParameters.CSRef] = value; }
 		}
 
 		public int TestMode
@@ -358,12 +356,12 @@ namespace VelbeNo.Client.Models
 			string[] parameterRow;
 			foreach (string parameter in queryString.Split('&'))
 			{
-				// A pair without '=' throws IndexOutOfRangeException, and text after a second '='
-				// is dropped. A repeated key makes Add throw.
-				parameterRow = parameter.Split('=');
+				// Split at the first '=' only; a pair without '=' gets an empty value, and a
+				// repeated key keeps its last value.
+				parameterRow = parameter.Split(new[] { '=' }, 2);
 				if (!string.IsNullOrEmpty(parameterRow[0]))
 				{
-					this.queryCollection.Add(HttpUtility.UrlDecode(parameterRow[0]), HttpUtility.UrlDecode(parameterRow[1]));
+					this.queryCollection[HttpUtility.UrlDecode(parameterRow[0])] = parameterRow.Length > 1 ? HttpUtility.UrlDecode(parameterRow[1]) : string.Empty;
 				}
 			}
 		}
@@ -405,12 +403,7 @@ namespace VelbeNo.Client.Models
 		{
 			string value = null;
 
-			if (queryCollection.TryGetValue(key, out value))
-			{
-				// Stored values are decoded once more on read, so a literal "+" in a set value
-				// comes back as a space.
-				value = HttpUtility.UrlDecode(value);
-			}
+			queryCollection.TryGetValue(key, out value);
 
 			return value;
 		}

@@ -21,7 +21,7 @@ namespace VelbeNo.Client.Models.Zones
         [DataMember]
         public string Name { get; set; }
 
-        [JsonProperty(ItemConverterType = typeof(Converters.ClassNameConverter))]
+        [JsonConverter(typeof(Converters.ClassNameConverter))]
         public IZoneData Data { get; set; }
 
         [DataMember]

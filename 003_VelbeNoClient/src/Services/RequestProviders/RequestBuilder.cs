@@ -46,10 +46,11 @@ namespace VelbeNo.Client.Services.RequestProviders
             string[] pathSegments = dataLink.OriginalString.Split(new char[] { '/' });
             if (pathSegments.Count() == 0 || pathSegments[0].ToUpper() != "API") return;
             this.Controller = pathSegments[4];
-            this.Action = pathSegments[5];
-            // Query values are read from the last path segment only. Empty values are skipped, so
-            // they add nothing to the query.
-            NameValueCollection linkQuery = HttpUtility.ParseQueryString(pathSegments.LastOrDefault());
+            // A query written right after the action ("OpenPage?ChannelId=x") is no part of it.
+            this.Action = pathSegments[5].Split('?')[0];
+            // Query values are read from the last path segment only, after its '?'. Empty values
+            // are skipped, so they add nothing to the query.
+            NameValueCollection linkQuery = HttpUtility.ParseQueryString(pathSegments.LastOrDefault().Split('?').Last());
             string channelId = linkQuery.Get("ChannelId");
             if (!string.IsNullOrEmpty(channelId))
             {

@@ -91,18 +91,19 @@ namespace MelmeVex.Views.ContentPages.Controls
         private static void HandleHeroStageItemsChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var itemsLayout = bindable as HeroStageList;
-            // newValue is cast before any null check, so binding HeroStageItems to null throws
-            // here and the later null test never sees it.
-            var i = ((IEnumerable)newValue).Cast<object>().ToList();
+            // Binding HeroStageItems to null (before the data loads) leaves the slide view as it is.
+            var i = ((IEnumerable)newValue)?.Cast<object>().ToList();
 
-            if (i != null && i.Count > 0)
+            if (i != null)
             {
 
                 // TempHeroStageItems is static, so every HeroStageList instance overwrites the
                 // same list and it holds whichever carousel was set last.
                 TempHeroStageItems = i;
 
-                itemsLayout.collectionView.ItemsSource = TempHeroStageItems;
+                // The collection itself, not the copy, so items added later show and an empty
+                // collection empties the slide view.
+                itemsLayout.collectionView.ItemsSource = (IEnumerable)newValue;
             }
         }
 

@@ -53,8 +53,8 @@ namespace MelmeVex.Views.ContentPages.FavoritesPage
                 {
                     ViewModel.ReloadFavorites();
                 }
-                // The handler is attached on every appearance and never removed, so it can run
-                // more than once per change.
+                // Removed before it is attached, so repeated appearances keep a single handler.
+                ViewModel.PropertyChanged -= OnViewModelPropertyChanged;
                 ViewModel.PropertyChanged += OnViewModelPropertyChanged;
             }
             ViewModel?.Init();

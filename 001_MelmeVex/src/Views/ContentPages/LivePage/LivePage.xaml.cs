@@ -33,7 +33,6 @@ namespace MelmeVex.Views.ContentPages.LivePage
 			NavigationPage.SetHasNavigationBar(this, false);
 
 			InitializeComponent();
-			DependencyService.Get<IScreenManager>().KeepScreenOn(true);
 
 			CrossMediaManager.Current.Notification.Enabled = false;
 			CrossMediaManager.Current.Notification.ShowPlayPauseControls = false;
@@ -45,6 +44,8 @@ namespace MelmeVex.Views.ContentPages.LivePage
 		protected override void OnAppearing()
 		{
 			base.OnAppearing();
+			// Set on every appearance, as OnDisappearing releases it.
+			DependencyService.Get<IScreenManager>().KeepScreenOn(true);
 
 			// Tablets stay out of portrait while the page shows. Other devices may rotate freely,
 			// and tablets go back to landscape-blocked on leaving.
@@ -155,7 +156,8 @@ namespace MelmeVex.Views.ContentPages.LivePage
 					await CrossMediaManager.Current.Play(ViewModel.LiveEvent.MediaUrl);
 					ViewModel.LiveStreamShow();
 				}
-				catch(Exception ) {
+				catch(Exception e) {
+					Crashes.TrackError(e);
 			    }
 			}
 		}

@@ -52,6 +52,9 @@ namespace MelmeVex.Views.ContentPages.Menu
             CompressedLayout.SetIsHeadless(this, true);
             RowDefinitions.Add(new RowDefinition { Height = ForIdiom<GridLength>(50, 98) });
             RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
+            // Column 1 starts collapsed; the top menu animations and CloseHamburgerMenu size it.
+            ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            ColumnDefinitions.Add(new ColumnDefinition { Width = 0 });
 
             topMenu = new Grid { ColumnSpacing = 0, RowSpacing = 0 };
             Grid.SetRow(topMenu, 0);

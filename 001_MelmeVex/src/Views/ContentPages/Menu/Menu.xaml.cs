@@ -215,9 +215,10 @@ namespace MelmeVex.Views.ContentPages.Menu
                     }
                 }
             }
-            // The side menu is hidden even when the new value is null, so assigning a new menu
-            // always leaves it closed.
-            view.sideMenu.IsVisible = false;
+            // Assigning a new menu, even null, always leaves the side menu closed, with its
+            // buttons and flag as after a close.
+            if (view.sideMenu.IsVisible)
+                view.CloseSideMenu();
         }
 
 
@@ -366,8 +367,7 @@ namespace MelmeVex.Views.ContentPages.Menu
         public void SetTopMenuColor(Color color)
         {
             // Android sets BackgroundColor and forces a layout; other platforms set a brush on
-            // Background. GetTopMenuColor reads BackgroundColor, so off Android it does not show
-            // colors set here.
+            // Background, which GetTopMenuColor reads there.
             if (Device.RuntimePlatform == "Android")
             {
                 topMenu.BackgroundColor = color;
@@ -381,6 +381,8 @@ namespace MelmeVex.Views.ContentPages.Menu
         }
         public Color GetTopMenuColor()
         {
+            if (Device.RuntimePlatform != "Android" && topMenu.Background is SolidColorBrush brush)
+                return brush.Color;
             return topMenu.BackgroundColor;
         }
 

@@ -251,11 +251,13 @@ namespace MelmeVex.Views.ContentPages.Controls.ChannelList
 
         /// <summary>
         /// Clearing the selection lets the same tile be tapped again. It also raises this handler
-        /// once more with a null item, which is passed to the command.
+        /// once more with a null item, which is ignored.
         /// </summary>
         void channelListItemsIOS_SelectionChanged(System.Object sender, Xamarin.Forms.SelectionChangedEventArgs e)
         {
             var item = channelListItemsIOS.SelectedItem;
+            if (item == null)
+                return;
             Execute(ItemTappedCommand, item);
             channelListItemsIOS.SelectedItem = null;
         }

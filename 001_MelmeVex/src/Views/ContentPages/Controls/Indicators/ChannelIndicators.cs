@@ -104,13 +104,13 @@ namespace MelmeVex.Views.ContentPages.Controls.Indicators
         }
 
         /// <summary>
-        /// Rebuilds every bar and highlights the first; Position itself is left unchanged.
+        /// Rebuilds every bar and highlights the one at Position, which is left unchanged.
         /// </summary>
         private static void ItemsChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var control = bindable as ChannelIndicators;
             control.Clear();
-            control.Init(position: 0);
+            control.Init(control.Position);
         }
 
         /// <summary>

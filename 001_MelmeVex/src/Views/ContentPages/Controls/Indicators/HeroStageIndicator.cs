@@ -97,7 +97,7 @@ namespace MelmeVex.Views.ContentPages.Controls.Indicators
             var widthRequest = DeviceDisplay.MainDisplayInfo.Width / DeviceDisplay.MainDisplayInfo.Density;
             control.SetLayout(widthRequest);
             control.Clear();
-            control.Init(position: 0);
+            control.Init(control.Position);
         }
 
         /// <summary>
@@ -111,10 +111,12 @@ namespace MelmeVex.Views.ContentPages.Controls.Indicators
 
             HorizontalOptions = LayoutOptions.Center;
 
-            RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-
-
-            Children.Add(indicators);
+            // The strip and its row are added once; later layouts only resize them.
+            if (!Children.Contains(indicators))
+            {
+                RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                Children.Add(indicators);
+            }
         }
 
         /// <summary>

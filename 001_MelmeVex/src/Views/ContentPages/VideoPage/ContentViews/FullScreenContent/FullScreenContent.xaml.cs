@@ -17,6 +17,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.FullScreenContent
     public partial class FullScreenContent : ContentView
     {
         VideoPageViewModel ViewModel => BindingContext as VideoPageViewModel;
+        VideoPageViewModel subscribedViewModel;
         public CustomTimer PlayerControlTimer { get; private set; }
 
         public FullScreenContent()
@@ -37,10 +38,15 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.FullScreenContent
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            // The handler leaves the view model bound before, so it is attached once, and only to
+            // the current one.
+            if (subscribedViewModel != null)
+            {
+                subscribedViewModel.PropertyChanged -= OnViewModelPropertyChanged;
+            }
+            subscribedViewModel = ViewModel;
             if (ViewModel != null)
             {
-                // The handler is added on every binding context change and is never removed in
-                // this class.
                 ViewModel.PropertyChanged += OnViewModelPropertyChanged;
             }
         }

@@ -24,6 +24,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
     {
         private OrientationValue orientation;
         VideoPageViewModel ViewModel => BindingContext as VideoPageViewModel;
+        VideoPageViewModel subscribedViewModel;
 
         public CustomTimer PlayerControlTimer { get; private set; }
 
@@ -76,10 +77,15 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            // The handler follows the bound view model: it leaves the one bound before, so it is
+            // attached once, and only to the current one.
+            if (subscribedViewModel != null)
+            {
+                subscribedViewModel.PropertyChanged -= OnViewModelPropertyChanged;
+            }
+            subscribedViewModel = ViewModel;
             if (ViewModel != null)
             {
-                // This adds a handler each time a non-null view model is bound. Rebinding the same
-                // view model therefore attaches the handler more than once.
                 ViewModel.PropertyChanged += new PropertyChangedEventHandler(OnViewModelPropertyChanged);
             }
         }
@@ -372,11 +378,12 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
 
         private async void PlayVideo_Event(object sender, EventArgs e) 
         {
-            // After an iOS finish the queue is empty, so PrepareVideoPlayer is called to load the
-            // item again before PlayPause runs.
+            // After an iOS finish the queue is empty, so PrepareVideoPlayer loads the item again;
+            // it plays it and starts the analytics itself, so nothing is toggled here.
             if (Device.RuntimePlatform == "iOS" && ViewModel.VideoFinished) {
                 ViewModel.VideoFinished = false; 
                 PrepareVideoPlayer();
+                return;
             }
 
             ViewModel.StartVideoAnalytics();
