@@ -73,8 +73,8 @@ namespace VelbeNo.Client.Converters
         /// <returns></returns>
         private static Type FindType(string className, Type interfaceType)
         {
-            registeredTypes.TryGetValue(className, out var inst);
-            return inst;
+            registeredTypes.TryGetValue(className, out var type);
+            return type;
         }
     }
 }

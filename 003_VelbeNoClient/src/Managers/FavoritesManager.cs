@@ -72,7 +72,7 @@ namespace VelbeNo.Client.Managers
 						video.IsFavorite = true;
 					// A handler is attached on every call, so passing the same item twice makes
 					// each of its changes sync twice.
-					video.PropertyChanged += IFav_PropertyChanged;
+					video.PropertyChanged += Favorite_PropertyChanged;
 				}
 			}
 		}
@@ -82,7 +82,7 @@ namespace VelbeNo.Client.Managers
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void IFav_PropertyChanged(object sender, PropertyChangedEventArgs e)
+		private void Favorite_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			// Any property change syncs the item; AddFavorite and RemoveFavorite ignore ids
 			// already present or absent, so repeated syncs do no harm.

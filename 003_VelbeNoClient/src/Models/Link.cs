@@ -70,7 +70,7 @@ namespace VelbeNo.Client.Models
             // 20200131080500.
             if(channelDateTime != null)
             {
-                urlLink.ChannelDateTime = (DateTime)channelDateTime;
+                urlLink.ChannelDateTime = channelDateTime;
             }
 
             if(!String.IsNullOrEmpty(channelUnid))

@@ -66,8 +66,7 @@ namespace VelbeNo.Client.Services.Analytics
 
             // The response header still goes through ValidateHeader, even though the body is not
             // used.
-            var uri = requestBuilder.GetUri();
-            ServiceResult<ModelPage> analytics = await serviceProvider.GetAsync<ServiceResult<ModelPage>>(uri, "");
+            ServiceResult<ModelPage> analytics = await serviceProvider.GetAsync<ServiceResult<ModelPage>>(requestBuilder.GetUri(), "");
             ValidateHeader(analytics.Header);
         }
     }

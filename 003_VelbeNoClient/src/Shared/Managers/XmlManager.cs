@@ -18,8 +18,7 @@ namespace VelbeNo.Client.Shared.Managers
             memoryStream.Position = 0;
 
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
-            T result = (T)xmlSerializer.Deserialize(memoryStream);
-            return result;
+            return (T)xmlSerializer.Deserialize(memoryStream);
         }
 
         /// <summary>
@@ -34,8 +33,7 @@ namespace VelbeNo.Client.Shared.Managers
             xmlSerializer.Serialize(memoryStream, (T)myObject);
             // Rewind after writing so ReadToEnd returns the whole document.
             memoryStream.Position = 0;
-            string result = new StreamReader(memoryStream).ReadToEnd();
-            return result;
+            return new StreamReader(memoryStream).ReadToEnd();
         }
     }
 }

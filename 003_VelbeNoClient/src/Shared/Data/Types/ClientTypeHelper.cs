@@ -18,12 +18,10 @@ namespace VelbeNo.Client.Shared.Data.Types
         /// </summary>
         public static bool ClientTypeIsEqual(string clientTypeA, ClientType clientTypeB)
         {
-            var result = clientTypeA == clientTypeB.ToString();
-            if (result == true)
+            if (clientTypeA == clientTypeB.ToString())
                 return true;
 
-            bool exists = HbbTVClientTypes.Contains(clientTypeB);
-            if (exists == true && clientTypeA == HbbTV)
+            if (HbbTVClientTypes.Contains(clientTypeB) && clientTypeA == HbbTV)
             {
                 return true;
             }
