@@ -99,9 +99,9 @@ namespace SymeNix.AppServices.Models
 		{
 			if (View != null && View.Name.ToUpper().Contains("VIDEOITEM") && Command != null && Command.Name == "OpenPage")
 			{
-				var openArticleCommand = (OpenPageCommand)Command;
-				if (openArticleCommand.Screen == "VideoPage" && openArticleCommand.DataProviderLink != null)
-					return openArticleCommand.DataProviderLink.Id;
+				var openPageCommand = (OpenPageCommand)Command;
+				if (openPageCommand.Screen == "VideoPage" && openPageCommand.DataProviderLink != null)
+					return openPageCommand.DataProviderLink.Id;
 			}
 
 			return null;
