@@ -2,6 +2,7 @@ using System;
 using Xamarin.Forms;
 using VelbeNo.Client.CustomControls;
 using Telerik.XamarinForms.DataControls.ListView;
+using Telerik.XamarinForms.Input;
 
 namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 	public partial class PortraitContent : ContentView {
