@@ -197,7 +197,6 @@ namespace MelmeVex.ViewModels
         {
             // The last entry in the navigation stack is the page currently on screen; a live page
             // is popped so the refreshed stage is seen on the home view.
-            var d = AppNavigationService.Instance.NavService.Navigation.NavigationStack.Last().Title;
             if (AppNavigationService.Instance.NavService.Navigation.NavigationStack.Last().Title == "LivePage")
             {
                 //Zurückgehen auf Home Ansicht
@@ -215,10 +214,10 @@ namespace MelmeVex.ViewModels
                 try
                 {
                     string url =  appStartSetting.LiveEventSettings.HeroStageServiceUrl.Url.TrimStart('/');
-                    CustomVideoMenuItem page = await PageService.LoadHeroStageAsync(url, true);
+                    CustomVideoMenuItem heroStage = await PageService.LoadHeroStageAsync(url, true);
                     // Union drops duplicate items, and assigning a new collection raises
                     // HeroStageItems' change notification instead of per-item events.
-                    HeroStageItems = new ObservableCollection<ModelMenuItem>(page.MenuItemsCast<ModelMenuItem>().Union(HeroStageItems));
+                    HeroStageItems = new ObservableCollection<ModelMenuItem>(heroStage.MenuItemsCast<ModelMenuItem>().Union(HeroStageItems));
                 }
                 catch (Exception e)
                 {

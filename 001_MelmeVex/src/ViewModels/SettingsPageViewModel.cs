@@ -138,16 +138,16 @@ namespace MelmeVex.ViewModels
 
             // The item's menu entries are copied into a new collection, so Legals does not share
             // the item's collection.
-            ObservableCollection<IMenuItem> licenses = new ObservableCollection<IMenuItem>();
+            ObservableCollection<IMenuItem> legals = new ObservableCollection<IMenuItem>();
 
             foreach (IMenuItem itemMenu in item.MenuItems)
             {
-                licenses.Add(itemMenu);
+                legals.Add(itemMenu);
             }
 
             // Legals is assigned once, after it has been filled, so the binding refreshes a single
             // time.
-            Legals = licenses;
+            Legals = legals;
         }
 
         /// <summary>

@@ -151,7 +151,7 @@ namespace MelmeVex.ViewModels
             item.IsFavorite = true;
         }
 
-        public void RemoveToFavorites(CustomVideoContentItem item)
+        public void RemoveFromFavorites(CustomVideoContentItem item)
         {
             item.IsFavorite = false;
         }

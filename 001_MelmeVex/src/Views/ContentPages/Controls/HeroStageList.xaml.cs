@@ -45,9 +45,9 @@ namespace MelmeVex.Views.ContentPages.Controls
         {
             // The tap gesture's CommandParameter is the bound slide item; an item that is not a
             // CustomVideoMenuItem arrives as null.
-            var toVideoMediaPage = ((TappedEventArgs)e).Parameter as CustomVideoMenuItem;
+            var tappedItem = ((TappedEventArgs)e).Parameter as CustomVideoMenuItem;
 
-            Execute(ItemTappedCommand, toVideoMediaPage);
+            Execute(ItemTappedCommand, tappedItem);
         }
         /// <summary>
         /// Sets Position from the item nearest the center after a scroll; the XAML does not wire
@@ -68,12 +68,12 @@ namespace MelmeVex.Views.ContentPages.Controls
         {
 
             // This cast returns null for any other sender, and the next line then throws.
-            var sw = sender as Telerik.XamarinForms.Primitives.RadSlideViewPresenter;
+            var presenter = sender as Telerik.XamarinForms.Primitives.RadSlideViewPresenter;
             // The presenter can report -1 while no slide is selected; skipping that keeps Position
             // a valid item index for the indicator.
-            if (sw.SelectedIndex != -1 && Position != sw.SelectedIndex)
+            if (presenter.SelectedIndex != -1 && Position != presenter.SelectedIndex)
             {
-                Position = sw.SelectedIndex;
+                Position = presenter.SelectedIndex;
             }
 
         }
@@ -92,14 +92,14 @@ namespace MelmeVex.Views.ContentPages.Controls
         {
             var itemsLayout = bindable as HeroStageList;
             // Binding HeroStageItems to null (before the data loads) leaves the slide view as it is.
-            var i = ((IEnumerable)newValue)?.Cast<object>().ToList();
+            var items = ((IEnumerable)newValue)?.Cast<object>().ToList();
 
-            if (i != null)
+            if (items != null)
             {
 
                 // TempHeroStageItems is static, so every HeroStageList instance overwrites the
                 // same list and it holds whichever carousel was set last.
-                TempHeroStageItems = i;
+                TempHeroStageItems = items;
 
                 // The collection itself, not the copy, so items added later show and an empty
                 // collection empties the slide view.

@@ -8,7 +8,7 @@ namespace MelmeVex.Views.ContentPages.Menu {
         /// The change handlers registered on these properties update the menu whenever a bound
         /// value changes.
         /// </summary>
-        public static readonly global::Xamarin.Forms.BindableProperty NavigationButtonProperty = global::Xamarin.Forms.BindableProperty.Create("NavigationButton", typeof(global::MelmeVex.Views.ContentPages.Menu.Menu.NavigationButtonEnum), typeof(Menu), propertyChanged: HandleNavigationButtonIsVisibleChanged);
+        public static readonly global::Xamarin.Forms.BindableProperty NavigationButtonProperty = global::Xamarin.Forms.BindableProperty.Create("NavigationButton", typeof(global::MelmeVex.Views.ContentPages.Menu.Menu.NavigationButtonEnum), typeof(Menu), propertyChanged: HandleNavigationButtonChanged);
 
         public static readonly global::Xamarin.Forms.BindableProperty TopMenuItemProperty = global::Xamarin.Forms.BindableProperty.Create("TopMenuItem", typeof(global::VelbeNo.Client.Models.ModelMenu), typeof(Menu), propertyChanged: HandleTopMenuItemChanged);
 

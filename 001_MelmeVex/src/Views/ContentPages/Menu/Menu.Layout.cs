@@ -233,7 +233,7 @@ namespace MelmeVex.Views.ContentPages.Menu
             };
             sideMenuItems = new RadListView
             {
-                ItemTemplate = new DataTemplate(new h { parentValues = new object[] { this } }.LoadDataTemplate),
+                ItemTemplate = new DataTemplate(new SideMenuItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate),
                 LayoutDefinition = new ListViewLinearLayout { Orientation = Telerik.XamarinForms.Common.Orientation.Vertical },
                 ItemStyle = CreateItemStyle(false),
                 SelectedItemStyle = CreateItemStyle(false),

@@ -10,124 +10,124 @@ namespace MelmeVex.Views.ContentPages.Menu
 {
     public partial class Menu : Grid
     {
-        private sealed partial class h
+        private sealed partial class SideMenuItemTemplate
         {
             internal object[] parentValues;
 
             internal object LoadDataTemplate()
             {
-                ListViewTemplateCell _listViewTemplateCell = new ListViewTemplateCell();
+                ListViewTemplateCell cell = new ListViewTemplateCell();
                 // Each cell gets its own name scope, so "_iconSideMenu" and "_labelSideMenu" are
                 // registered once per cell and do not clash across list rows.
-                NameScope __nameScope_listViewTemplateCell = new NameScope();
-                NameScope.SetNameScope(_listViewTemplateCell, __nameScope_listViewTemplateCell);
+                NameScope nameScope = new NameScope();
+                NameScope.SetNameScope(cell, nameScope);
 
-                Grid _SideMenuItem = new Grid();
-                _SideMenuItem.ColumnSpacing = 0.0;
-                _SideMenuItem.RowSpacing = 0.0;
-                CompressedLayout.SetIsHeadless(_SideMenuItem, true);
-                _SideMenuItem.Background = new SolidColorBrush(Color.Black);
+                Grid itemGrid = new Grid();
+                itemGrid.ColumnSpacing = 0.0;
+                itemGrid.RowSpacing = 0.0;
+                CompressedLayout.SetIsHeadless(itemGrid, true);
+                itemGrid.Background = new SolidColorBrush(Color.Black);
                 // Row 0 is the 56-unit item and row 1 is the 1-unit separator, so each entry is 57
                 // units tall.
-                _SideMenuItem.RowDefinitions.Add(new RowDefinition { Height = new GridLength(56) });
-                _SideMenuItem.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1) });
+                itemGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(56) });
+                itemGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1) });
 
-                BoxView _separator = new BoxView();
+                BoxView separator = new BoxView();
                 // The separator goes in the 1-unit row below the content.
-                Grid.SetRow(_separator, 1);
-                _separator.Style = FindStyle("borderBottomStyle");
-                _SideMenuItem.Children.Add(_separator);
+                Grid.SetRow(separator, 1);
+                separator.Style = FindStyle("borderBottomStyle");
+                itemGrid.Children.Add(separator);
 
-                StackLayout _row_SideMenuItem = new StackLayout();
-                Grid.SetRow(_row_SideMenuItem, 0);
+                StackLayout rowLayout = new StackLayout();
+                Grid.SetRow(rowLayout, 0);
 
-                Grid _item_SideMenuItem = new Grid();
-                _item_SideMenuItem.HorizontalOptions = LayoutOptions.StartAndExpand;
-                _item_SideMenuItem.ColumnSpacing = 0.0;
-                _item_SideMenuItem.RowSpacing = 0.0;
-                _item_SideMenuItem.HeightRequest = 56.0;
+                Grid contentGrid = new Grid();
+                contentGrid.HorizontalOptions = LayoutOptions.StartAndExpand;
+                contentGrid.ColumnSpacing = 0.0;
+                contentGrid.RowSpacing = 0.0;
+                contentGrid.HeightRequest = 56.0;
                 // The first column is 56 wide, matching the 56 row height, so the icon sits in a
                 // square cell. The title takes the remaining width.
-                _item_SideMenuItem.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(56) });
-                _item_SideMenuItem.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+                contentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(56) });
+                contentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 
-                Image __sideMenuIcon = new Image();
-                ((INameScope)__nameScope_listViewTemplateCell).RegisterName("_iconSideMenu", __sideMenuIcon);
+                Image iconSideMenu = new Image();
+                ((INameScope)nameScope).RegisterName("_iconSideMenu", iconSideMenu);
                 // StyleId is filled only when empty, so a value set by a style or platform code is
                 // kept.
-                if (__sideMenuIcon.StyleId == null)
+                if (iconSideMenu.StyleId == null)
                 {
-                    __sideMenuIcon.StyleId = "_iconSideMenu";
+                    iconSideMenu.StyleId = "_iconSideMenu";
                 }
-                Grid.SetColumn(__sideMenuIcon, 0);
-                __sideMenuIcon.SetBinding(Image.SourceProperty, new Binding("ThumbnailUrl"));
-                __sideMenuIcon.Aspect = Aspect.AspectFit;
-                __sideMenuIcon.Style = FindStyle("sideMenuIconStyle");
+                Grid.SetColumn(iconSideMenu, 0);
+                iconSideMenu.SetBinding(Image.SourceProperty, new Binding("ThumbnailUrl"));
+                iconSideMenu.Aspect = Aspect.AspectFit;
+                iconSideMenu.Style = FindStyle("sideMenuIconStyle");
 
-                DataTrigger _item_SideMenuItem_dataTrigger1 = new DataTrigger(typeof(Image));
-                _item_SideMenuItem_dataTrigger1.Binding = new Binding("IsSelected");
+                DataTrigger iconUnselectedTrigger = new DataTrigger(typeof(Image));
+                iconUnselectedTrigger.Binding = new Binding("IsSelected");
                 // The two triggers cover both IsSelected states: opacity 0.8 when unselected and
                 // 1.0 when selected. Removing either one leaves that state at whatever opacity the
                 // style sets.
-                _item_SideMenuItem_dataTrigger1.Value = "False";
-                _item_SideMenuItem_dataTrigger1.Setters.Add(new Setter { Property = VisualElement.OpacityProperty, Value = 0.8 });
-                __sideMenuIcon.Triggers.Add(_item_SideMenuItem_dataTrigger1);
+                iconUnselectedTrigger.Value = "False";
+                iconUnselectedTrigger.Setters.Add(new Setter { Property = VisualElement.OpacityProperty, Value = 0.8 });
+                iconSideMenu.Triggers.Add(iconUnselectedTrigger);
 
-                DataTrigger _item_SideMenuItem_dataTrigger2 = new DataTrigger(typeof(Image));
-                _item_SideMenuItem_dataTrigger2.Binding = new Binding("IsSelected");
-                _item_SideMenuItem_dataTrigger2.Value = "True";
-                _item_SideMenuItem_dataTrigger2.Setters.Add(new Setter { Property = VisualElement.OpacityProperty, Value = 1.0 });
-                __sideMenuIcon.Triggers.Add(_item_SideMenuItem_dataTrigger2);
-                _item_SideMenuItem.Children.Add(__sideMenuIcon);
+                DataTrigger iconSelectedTrigger = new DataTrigger(typeof(Image));
+                iconSelectedTrigger.Binding = new Binding("IsSelected");
+                iconSelectedTrigger.Value = "True";
+                iconSelectedTrigger.Setters.Add(new Setter { Property = VisualElement.OpacityProperty, Value = 1.0 });
+                iconSideMenu.Triggers.Add(iconSelectedTrigger);
+                contentGrid.Children.Add(iconSideMenu);
 
-                StackLayout _SideMenuItem_StackLayout = new StackLayout();
-                _SideMenuItem_StackLayout.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
-                _SideMenuItem_StackLayout.Spacing = 0.0;
-                Grid.SetColumn(_SideMenuItem_StackLayout, 1);
+                StackLayout titleLayout = new StackLayout();
+                titleLayout.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
+                titleLayout.Spacing = 0.0;
+                Grid.SetColumn(titleLayout, 1);
                 // The title and underline are centred vertically as a group, so the 2-unit
                 // underline sits just below the text.
-                _SideMenuItem_StackLayout.VerticalOptions = LayoutOptions.CenterAndExpand;
-                _SideMenuItem_StackLayout.HorizontalOptions = LayoutOptions.Start;
+                titleLayout.VerticalOptions = LayoutOptions.CenterAndExpand;
+                titleLayout.HorizontalOptions = LayoutOptions.Start;
 
-                Label __sideMenuLabel = new Label();
-                ((INameScope)__nameScope_listViewTemplateCell).RegisterName("_labelSideMenu", __sideMenuLabel);
-                if (__sideMenuLabel.StyleId == null)
+                Label labelSideMenu = new Label();
+                ((INameScope)nameScope).RegisterName("_labelSideMenu", labelSideMenu);
+                if (labelSideMenu.StyleId == null)
                 {
-                    __sideMenuLabel.StyleId = "_labelSideMenu";
+                    labelSideMenu.StyleId = "_labelSideMenu";
                 }
-                Grid.SetColumn(__sideMenuLabel, 1);
-                __sideMenuLabel.SetBinding(Label.TextProperty, new Binding("Title"));
-                __sideMenuLabel.Style = FindStyle("sideMenuLabelStyle");
+                Grid.SetColumn(labelSideMenu, 1);
+                labelSideMenu.SetBinding(Label.TextProperty, new Binding("Title"));
+                labelSideMenu.Style = FindStyle("sideMenuLabelStyle");
 
-                DataTrigger _new_SideMenuItem_dataTrigger1 = new DataTrigger(typeof(Label));
-                _new_SideMenuItem_dataTrigger1.Binding = new Binding("IsSelected");
-                _new_SideMenuItem_dataTrigger1.Value = "False";
-                _new_SideMenuItem_dataTrigger1.Setters.Add(new Setter { Property = VisualElement.OpacityProperty, Value = 0.8 });
-                __sideMenuLabel.Triggers.Add(_new_SideMenuItem_dataTrigger1);
+                DataTrigger labelUnselectedTrigger = new DataTrigger(typeof(Label));
+                labelUnselectedTrigger.Binding = new Binding("IsSelected");
+                labelUnselectedTrigger.Value = "False";
+                labelUnselectedTrigger.Setters.Add(new Setter { Property = VisualElement.OpacityProperty, Value = 0.8 });
+                labelSideMenu.Triggers.Add(labelUnselectedTrigger);
 
-                DataTrigger _new_SideMenuItem_dataTrigger2 = new DataTrigger(typeof(Label));
-                _new_SideMenuItem_dataTrigger2.Binding = new Binding("IsSelected");
-                _new_SideMenuItem_dataTrigger2.Value = "True";
-                _new_SideMenuItem_dataTrigger2.Setters.Add(new Setter { Property = VisualElement.OpacityProperty, Value = 1.0 });
-                __sideMenuLabel.Triggers.Add(_new_SideMenuItem_dataTrigger2);
-                _SideMenuItem_StackLayout.Children.Add(__sideMenuLabel);
+                DataTrigger labelSelectedTrigger = new DataTrigger(typeof(Label));
+                labelSelectedTrigger.Binding = new Binding("IsSelected");
+                labelSelectedTrigger.Value = "True";
+                labelSelectedTrigger.Setters.Add(new Setter { Property = VisualElement.OpacityProperty, Value = 1.0 });
+                labelSideMenu.Triggers.Add(labelSelectedTrigger);
+                titleLayout.Children.Add(labelSideMenu);
 
-                BoxView _selected_SideMenuItem_BoxView = new BoxView();
-                _selected_SideMenuItem_BoxView.HeightRequest = 2.0;
-                _selected_SideMenuItem_BoxView.BackgroundColor = Color.White;
+                BoxView underline = new BoxView();
+                underline.HeightRequest = 2.0;
+                underline.BackgroundColor = Color.White;
                 // The underline shows only while IsSelected is true, so the selection mark takes
                 // no space in unselected rows.
-                _selected_SideMenuItem_BoxView.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSelected"));
-                _selected_SideMenuItem_BoxView.VerticalOptions = LayoutOptions.StartAndExpand;
+                underline.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSelected"));
+                underline.VerticalOptions = LayoutOptions.StartAndExpand;
                 // The 16-unit left inset offsets the underline from the column edge.
-                _selected_SideMenuItem_BoxView.Margin = new Thickness(16.0, 0.0, 0.0, 0.0);
-                _SideMenuItem_StackLayout.Children.Add(_selected_SideMenuItem_BoxView);
+                underline.Margin = new Thickness(16.0, 0.0, 0.0, 0.0);
+                titleLayout.Children.Add(underline);
 
-                _item_SideMenuItem.Children.Add(_SideMenuItem_StackLayout);
-                _row_SideMenuItem.Children.Add(_item_SideMenuItem);
-                _SideMenuItem.Children.Add(_row_SideMenuItem);
-                _listViewTemplateCell.View = _SideMenuItem;
-                return _listViewTemplateCell;
+                contentGrid.Children.Add(titleLayout);
+                rowLayout.Children.Add(contentGrid);
+                itemGrid.Children.Add(rowLayout);
+                cell.View = itemGrid;
+                return cell;
             }
 
             private Style FindStyle(string key)

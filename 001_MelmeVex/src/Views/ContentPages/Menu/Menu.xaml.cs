@@ -34,7 +34,7 @@ namespace MelmeVex.Views.ContentPages.Menu
         /// Handles changes to NavigationButton. All three buttons are hidden first, then only the
         /// one that matches the value is shown, so at most one is ever visible.
         /// </summary>
-        static void HandleNavigationButtonIsVisibleChanged(BindableObject bindable, object oldValue, object newValue)
+        static void HandleNavigationButtonChanged(BindableObject bindable, object oldValue, object newValue)
         {
             Menu view = bindable as Menu;
             view.openSideMenu.IsVisible = false;
@@ -144,8 +144,8 @@ namespace MelmeVex.Views.ContentPages.Menu
             if (menu != null)
             {
 				var itemsWithoutBottom = new System.Collections.Generic.List <VelbeNo.Client.Models.Interfaces.IMenuItem>();
-				var bottomLanguageSelecteditems = new System.Collections.Generic.List<VelbeNo.Client.Models.Interfaces.IMenuItem>();
-				var bottomSettingsSelecteditems = new System.Collections.Generic.List<VelbeNo.Client.Models.Interfaces.IMenuItem>();
+				var bottomLanguageItems = new System.Collections.Generic.List<VelbeNo.Client.Models.Interfaces.IMenuItem>();
+				var bottomSettingsItems = new System.Collections.Generic.List<VelbeNo.Client.Models.Interfaces.IMenuItem>();
                 CustomVideoMenuItem selectedItem = null;
                 CustomVideoMenuItem selectedBottomLanguageItem = null;
                 if (view.sideMenuItems != null || view.sideMenuTabletItems != null)
@@ -161,20 +161,20 @@ namespace MelmeVex.Views.ContentPages.Menu
 						// entry adds its children, not itself.
 						if(existingItem.View.Name == "SideMenuSettingsView")
 						{
-							bottomSettingsSelecteditems.Add(existingItem);
+							bottomSettingsItems.Add(existingItem);
 						}
 						else if (existingItem.View.Name == "SideMenuBottomLanguageView")
 						{
-							foreach (CustomVideoMenuItem settingItem in existingItem.MenuItems)
+							foreach (CustomVideoMenuItem languageItem in existingItem.MenuItems)
 							{
-								bottomLanguageSelecteditems.Add(settingItem);
-								ChangeLanguageCommand cmdH = settingItem.Command as ChangeLanguageCommand;
+								bottomLanguageItems.Add(languageItem);
+								ChangeLanguageCommand languageCommand = languageItem.Command as ChangeLanguageCommand;
 								// Assumes every entry under the language view carries a
-								// ChangeLanguageCommand; any other command makes cmdH null and
+								// ChangeLanguageCommand; any other command makes languageCommand null and
 								// this comparison throws.
-								if (GlobalSettings.Instance.CountryCode == cmdH.Code)
+								if (GlobalSettings.Instance.CountryCode == languageCommand.Code)
 								{
-									selectedBottomLanguageItem = settingItem;
+									selectedBottomLanguageItem = languageItem;
 									selectedBottomLanguageItem.IsSelected = true;
 								}
 							}
@@ -200,18 +200,18 @@ namespace MelmeVex.Views.ContentPages.Menu
 
                         view.sideMenuItems.ItemsSource = itemsWithoutBottom;
                         view.sideMenuItems.SelectedItem = selectedItem;
-                        view.sideMenuItemsBottomLanguage.ItemsSource = bottomLanguageSelecteditems;
+                        view.sideMenuItemsBottomLanguage.ItemsSource = bottomLanguageItems;
                         view.sideMenuItemsBottomLanguage.SelectedItem = selectedBottomLanguageItem;
-                        view.sideMenuItemsBottomSettings.ItemsSource = bottomSettingsSelecteditems;
+                        view.sideMenuItemsBottomSettings.ItemsSource = bottomSettingsItems;
                        
                     }
                     else
                     {
                         view.sideMenuTabletItems.ItemsSource = itemsWithoutBottom;
                         view.sideMenuTabletItems.SelectedItem = selectedItem;
-                        view.sideMenuTabletItemsBottomLanguage.ItemsSource = bottomLanguageSelecteditems;
+                        view.sideMenuTabletItemsBottomLanguage.ItemsSource = bottomLanguageItems;
                         view.sideMenuTabletItemsBottomLanguage.SelectedItem = selectedBottomLanguageItem;
-                        view.sideMenuTabletItemsBottomSettings.ItemsSource = bottomSettingsSelecteditems;
+                        view.sideMenuTabletItemsBottomSettings.ItemsSource = bottomSettingsItems;
                     }
                 }
             }

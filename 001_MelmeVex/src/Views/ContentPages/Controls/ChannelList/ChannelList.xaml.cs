@@ -85,7 +85,7 @@ namespace MelmeVex.Views.ContentPages.Controls.ChannelList
         }
 
         public static readonly BindableProperty DataProviderLinkProperty =
-            BindableProperty.Create(nameof(DataProviderLink), typeof(string), typeof(ChannelList), null, BindingMode.OneWay, null, HanldeDataProviderLinkChanged);
+            BindableProperty.Create(nameof(DataProviderLink), typeof(string), typeof(ChannelList), null, BindingMode.OneWay, null, HandleDataProviderLinkChanged);
 
         public string DataProviderLink
         {
@@ -109,7 +109,7 @@ namespace MelmeVex.Views.ContentPages.Controls.ChannelList
         /// A null link is ignored and does not clear the remembered link, so going from A to null
         /// and back to A raises no new load.
         /// </summary>
-        private static void HanldeDataProviderLinkChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void HandleDataProviderLinkChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var control = bindable as ChannelList;
 

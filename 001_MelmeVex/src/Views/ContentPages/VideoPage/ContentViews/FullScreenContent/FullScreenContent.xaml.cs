@@ -229,7 +229,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.FullScreenContent
         private void RemoveFromFavorites(object sender, EventArgs e)
         {
             var cell = (CustomVideoContentItem)((ImageButton)sender).CommandParameter;
-            ViewModel.RemoveToFavorites(cell);
+            ViewModel.RemoveFromFavorites(cell);
         }
 
         private void TapGestureRecognizer_Tapped(object sender, EventArgs e)

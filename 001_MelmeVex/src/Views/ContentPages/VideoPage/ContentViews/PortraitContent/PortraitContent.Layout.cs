@@ -441,8 +441,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
             };
             recommendationsIOS.BindingContextChanged += recommendationsIOS_BindingContextChanged;
             recommendationsIOS.ItemsLayout = new GridItemsLayout(ItemsLayoutOrientation.Horizontal) { HorizontalItemSpacing = 10 };
-            var iosItemTemplate = new aa();
-            recommendationsIOS.ItemTemplate = new DataTemplate(iosItemTemplate.LoadDataTemplate);
+            recommendationsIOS.ItemTemplate = new DataTemplate(new RecommendationTemplateIOS().LoadDataTemplate);
 
             var recommendationsAndroid = new RadListView();
             recommendationsAndroid.SetBinding(RadListView.ItemsSourceProperty, new Binding("Recommendations"));

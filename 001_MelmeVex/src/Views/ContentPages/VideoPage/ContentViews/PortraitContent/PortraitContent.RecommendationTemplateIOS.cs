@@ -5,7 +5,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
 {
     public partial class PortraitContent : ContentView
     {
-        private sealed partial class aa
+        private sealed partial class RecommendationTemplateIOS
         {
             internal object LoadDataTemplate()
             {

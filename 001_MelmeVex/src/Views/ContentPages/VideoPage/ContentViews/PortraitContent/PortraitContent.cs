@@ -307,7 +307,7 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent
         void RemoveFromFavorites(object sender, EventArgs e)
         {
             CustomVideoContentItem item = (CustomVideoContentItem)((ImageButton)sender).CommandParameter;
-            ViewModel.RemoveToFavorites(item);
+            ViewModel.RemoveFromFavorites(item);
         }
 
         // PlayerControls
