@@ -209,7 +209,7 @@ namespace MelmeVex.ViewModels
 
                 // The match on the view name "ModelList" is ordinal and case-sensitive. Only the
                 // first matching menu item supplies the models; without one the list is empty.
-                var menuModels = PageMenu?.MenuItemsCast<ModelMenuItem>().Where(menu => menu.View.Name.ToString().Equals("ModelList")).FirstOrDefault();
+                var menuModels = PageMenu?.MenuItemsCast<ModelMenuItem>().Where(menu => menu.View.Name.Equals("ModelList")).FirstOrDefault();
 
 
                 var modelList = new ObservableCollection<ModelListItem>();
@@ -269,8 +269,8 @@ namespace MelmeVex.ViewModels
             {
                 if (!string.IsNullOrEmpty(dataProviderLink))
                 {
-                    var items = (ModelMenu)await VideoService.LoadChannelAsync(dataProviderLink, false);
-                    return new ObservableCollection<IMenuItem>(items.MenuItems);
+                    var menu = await VideoService.LoadChannelAsync(dataProviderLink, false);
+                    return new ObservableCollection<IMenuItem>(menu.MenuItems);
                 }
             }
             catch (Exception e)

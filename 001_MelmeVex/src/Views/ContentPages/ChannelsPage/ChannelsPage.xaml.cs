@@ -53,8 +53,7 @@ namespace MelmeVex.Views.ContentPages.ChannelsPage
         private async void ChannelList_LoadData(object sender, string e)
         {
             var channelList = sender as Controls.ChannelList.ChannelList;
-            var items = await ViewModel.ChannelList_LoadData(e);
-            channelList.ChannelItems = items;
+            channelList.ChannelItems = await ViewModel.ChannelList_LoadData(e);
         }
 
         protected override bool OnBackButtonPressed()

@@ -29,8 +29,7 @@ namespace MelmeVex.Views.ContentPages.FavoritesPage
             SideMenu = AppNavigationService.Instance.SideMenu;
             //set side menu item model
             menu.SideMenuItem = SideMenu;
-            Color color = new Color(0, 0, 0, 0.6);
-            menu.SetTopMenuColor(color);
+            menu.SetTopMenuColor(new Color(0, 0, 0, 0.6));
             if (Device.RuntimePlatform == "Android")
             {
                 // Android only: headless layouts are not rendered as their own native views, which

@@ -67,8 +67,7 @@ namespace MelmeVex.Views.ContentPages.ModelsPage {
         
         private async void ChannelList_LoadData(object sender, string e) {
             var channelList = sender as Controls.ChannelList.ChannelList;
-            var channels = await this.ViewModel.ChannelList_LoadData(e);
-            channelList.ChannelItems = channels;
+            channelList.ChannelItems = await this.ViewModel.ChannelList_LoadData(e);
         }
         
         protected override bool OnBackButtonPressed() {
@@ -116,7 +115,7 @@ namespace MelmeVex.Views.ContentPages.ModelsPage {
         private void ModelList_ItemTapped(object sender, Telerik.XamarinForms.DataControls.ListView.ItemTapEventArgs e) {
             modelListPopup.IsOpen = false;
             var model = e.Item as ModelListItem;
-            if ((object)model == modelsListTablet.SelectedItem)
+            if (model == modelsListTablet.SelectedItem)
                 return;
             this.ViewModel.SelectedModelTitle = model.ModelTitle;
             this.ViewModel.SelectedModelDataProviderLink = model.DataProviderLink;

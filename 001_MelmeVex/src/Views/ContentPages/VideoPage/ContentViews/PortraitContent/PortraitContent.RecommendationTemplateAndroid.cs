@@ -14,13 +14,13 @@ namespace MelmeVex.Views.ContentPages.VideoPage.ContentViews.PortraitContent {
 		private object LoadDataTemplate(){
 			var thumbnail = new ImageControllerImage
 			{ImageHeight =
-				Convert.ToInt32(ForIdiom(
+				ForIdiom(
 				phone: 240,
-				tablet: 330)),
+				tablet: 330),
 				ImageWidth =
-				Convert.ToInt32(ForIdiom(
+				ForIdiom(
 				phone: 160,
-				tablet: 220)),
+				tablet: 220),
 				BackgroundColor = (Color)AppResource(
 				"PlaceholderColor"),
 				IsVisible = true};
